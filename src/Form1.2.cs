@@ -5,11 +5,10 @@ using System.Text;
 using System.Windows.Forms;
 
 using ProComm.API;
-using ProComm.Connect;
-using ProComm.Global;
 using ProComm.HAL;
 using ProComm.DDF;
 using ProComm.Reman;
+using ProComm.LOG2;
 using MetroFramework;
 using System.Security.Cryptography;
 using System.Reflection;

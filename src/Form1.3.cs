@@ -2,7 +2,6 @@ namespace ProComm
 {
     using System;
     using System.Linq;
-    using ProComm.UI;
     using System.Media;
     using ProComm.DDF;
     using ProComm.HAL;
@@ -14,7 +13,7 @@ namespace ProComm
     using System.Diagnostics.CodeAnalysis;
     using System.Collections.Generic;
     using ProComm.Reman;
-    using MetroFramework.Components;
+    using ProComm.LOG2;
 
     public partial class Form1 : MetroForm
     {

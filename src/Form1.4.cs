@@ -9,6 +9,7 @@ using log4net;
 using log4net.Config;
 using ProComm.Reman;
 using ProComm.API.Common;
+using ProComm.LOG2;
 
 
 namespace ProComm

@@ -4,8 +4,8 @@ namespace ProComm
     using ProComm.API;
     using ProComm.DDF;
     using ProComm.HAL;
-    using ProComm.Packets;
     using ProComm.Reman;
+    using ProComm.LOG2;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -20,9 +20,9 @@ namespace ProComm
         private List<Inbound> GetInboundEntry()
         {
             var inboundEntries = new List<Inbound>();
-            // A single Inbound instance is created here and is reused on every pass, so each Add
-            // below stores the same reference. Any value a later row leaves unset stays as the
-            // earlier row wrote it.
+            // A single Inbound value is reused on every pass. Inbound is a struct, so each Add
+            // below stores a copy; any value a later row leaves unset stays as the earlier row
+            // wrote it.
             var entry = new Inbound();
             // The inbound row count comes from the panel's TabIndex, which StartLinkTable sets to
             // the table size. That is the only place the count is stored.
@@ -559,7 +559,7 @@ namespace ProComm
             // Each parameter takes a 90-pixel-tall band. For example, row i=2 starts at y = 60 +
             // 180 = 240.
             CreateLabel("index" + index, 10, (60 + (i * 90)), 80, 20, "Parameter : " + parameter.Index.ToString(), mPanel, i);
-            CreateLabel("description" + index, 95, (60 + (i * 90)), 200, 20, " - " + Common.ConvertStr.ToLowerCase(parameter.Description).Replace("_", " ").Trim(), mPanel, i);
+            CreateLabel("description" + index, 95, (60 + (i * 90)), 200, 20, " - " + API.Common.ConvertStr.ToLowerCase(parameter.Description).Replace("_", " ").Trim(), mPanel, i);
             CreateCheck("sendToDeviceCheck" + index, mPanel.Size.Width - 100, 80 + (i * 90), 100, 10, "Send to device", mPanel, true, false, i);
             if (parameter.Enum.HasEnum)
             {

@@ -10,6 +10,7 @@ using ProComm.API;
 using ProComm.HAL;
 using MetroFramework.Controls;
 using log4net;
+using ProComm.LOG2;
 
 namespace ProComm
 {
@@ -119,12 +120,12 @@ namespace ProComm
                 Parent = parent,
                 Anchor = ((AnchorStyles.Top | AnchorStyles.Left)
                 | AnchorStyles.Right),
-                BorderStyle = BorderStyle.FixedSingle,
+                BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle,
                 BackColor = Color.FromArgb(64, 126, 201)
             };
         }
 
-        private static void CreateTextBox(string BoxName, int pointX, int pointY, int sizeW, int sizeH, string boxText, int maxLength, Panel parent, int index, bool tall)
+        private static void CreateTextBox(string BoxName, int pointX, int pointY, int sizeW, int sizeH, string boxText, int maxLength, Panel parent, int index, bool tall = false)
         {
             MetroTextBox box = new MetroTextBox
             {
@@ -307,7 +308,7 @@ namespace ProComm
             }
         }
 
-        private static void CreateCombo(string boxName, int pointX, int pointY, int sizeW, int sizeH, Panel parent, int index, bool enable)
+        private static void CreateCombo(string boxName, int pointX, int pointY, int sizeW, int sizeH, Panel parent, int index, bool enable = true)
         {
             MetroComboBox box = new MetroComboBox
             {
@@ -458,6 +459,8 @@ namespace ProComm
         private event InboundFilled OnInboundFilled;
 
         private event ParameterFilled OnParameterFilled;
+
+        private event OutboundFilled OnOutboundFilled;
         # endregion
 
         # region Events
@@ -476,6 +479,25 @@ namespace ProComm
             inboundBtn.Enabled = true;
             remoteLearnBtn.Enabled = true;
             progressBarInbound.Value = 0;
+        }
+
+        private void EnableOutbound_Invoke()
+        {
+            BeginInvoke(new MethodInvoker(() => EnableOutbound()));
+        }
+
+        private void EnableOutbound()
+        {
+            OnOutboundFilled -= new OutboundFilled(EnableOutbound_Invoke);
+            outboundBtn.Enabled = true;
+        }
+
+        /// <summary>
+        /// The outbound panel has no read-back, so it counts as filled at once.
+        /// </summary>
+        private void SetButtonEnable()
+        {
+            OnOutboundFilled?.Invoke();
         }
 
         private void EnableParameter_Invoke()
@@ -647,7 +669,7 @@ namespace ProComm
                 return;
             byte[] productIdToSet = null;
             string deviceId = metroGrid1.SelectedRows[0].Cells[0].Value.ToString();
-            byte[] deviceId_Byte = Common.ConvertStr.ToByteArray(deviceId);
+            byte[] deviceId_Byte = API.Common.ConvertStr.ToByteArray(deviceId);
             foreach (ProductId_Struct product in ProductIdList)
             {
                 if (product.deviceId.SequenceEqual(deviceId_Byte))
@@ -730,4 +752,10 @@ namespace ProComm
         }
         #endregion
     }
+
+    public delegate void InboundFilled();
+
+    public delegate void ParameterFilled();
+
+    public delegate void OutboundFilled();
 }

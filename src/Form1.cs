@@ -11,16 +11,12 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using MetroFramework;
-using ProComm.File_Management;
 using ProComm.HAL;
-using ProComm.Forms;
 using ProComm.DDF;
 using ProComm.API;
-using ProComm.Input_verification;
-using ProComm.UserControls;
 using ProComm.Reman;
+using ProComm.LOG2;
 using MetroFramework.Forms;
-using ProComm.Remote_Learn;
 
 namespace ProComm
 {
@@ -72,7 +68,7 @@ namespace ProComm
         private System.Windows.Forms.Button remoteLearnBtn;
         private System.Windows.Forms.Button outboundBtn;
         private System.Windows.Forms.Button inboundBtn;
-        private MetroFramework.Controls.MetroButton c;
+        private MetroFramework.Controls.MetroButton settingsBtn;
         private System.Windows.Forms.Panel mPanelOutbound;
         private MetroFramework.Controls.MetroCheckBox selectAllCheck;
         private MetroFramework.Controls.MetroLabel metroLabel7;
@@ -124,6 +120,15 @@ namespace ProComm
         private byte[] UnlockCode = new byte[4];
 
         /// <summary>
+        /// ESP3 common command CO_RD_VERSION (03); its answer carries the gateway's chip ID.
+        /// </summary>
+        private static readonly byte[] GET_CHIP_VERSION = new byte[] { 0x55, 0x00, 0x01, 0x00, 0x05, 0x70, 0x03, 0x09 };
+        /// <summary>
+        /// ChipId until the gateway has answered GET_CHIP_VERSION.
+        /// </summary>
+        private static readonly byte[] ChipIdNotSet = new byte[4];
+
+        /// <summary>
         /// List of devices' ID
         /// </summary>
         private List<string> DeviceIdList = new List<string>();
@@ -168,7 +173,7 @@ namespace ProComm
             {
                 LogHelper.StoreLog("ProComm application start");
                 this.metroGrid1.GridColor = Color.Black;
-                this.metroGrid1.BorderStyle = BorderStyle.Fixed3D;
+                this.metroGrid1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
                 this.metroGrid1.CellBorderStyle = DataGridViewCellBorderStyle.Single;
                 this.metroGrid1.RowHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;
                 this.metroGrid1.ColumnHeadersBorderStyle = DataGridViewHeaderBorderStyle.Single;

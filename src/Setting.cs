@@ -2,6 +2,7 @@ using MetroFramework.Controls;
 using MetroFramework.Forms;
 using ProComm.API;
 using ProComm.HAL;
+using ProComm.LOG2;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -684,7 +685,7 @@ namespace ProComm
 
                 // This expects 8 hex characters, which should give 4 bytes. Input is limited to
                 // hex by CheckHexInput and to 8 characters by MaxLength.
-                byte[] byteBuff = Common.ConvertStr.ToByteArray(strBuff);
+                byte[] byteBuff = API.Common.ConvertStr.ToByteArray(strBuff);
 
                 // An unchanged code is neither saved nor announced.
                 if (!m_unlockCode.SequenceEqual(byteBuff))

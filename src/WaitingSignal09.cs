@@ -4,7 +4,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using ProComm.HAL;
-using Common.Utils;
+using ProComm.LOG2;
 
 namespace ProComm
 {
@@ -48,12 +48,12 @@ namespace ProComm
 
 		private void waitingTimer_Tick(object sender, EventArgs e)
 		{
-			// Ticks every 1000 ms from 30, so the window closes after about 30 seconds.
+			// Ticks every 1000 ms from 30, so the window stops listening and closes after about 30
+			// seconds; the serial port stays the caller's.
 			waintingTime--;
 			if (waintingTime == 0)
 			{
 				m_serialPort.OnDeviceDataArrayReceived -= SerialPort_DataReceived;
-				m_serialPort.Dispose();
 				this.Close();
 			}
 		}

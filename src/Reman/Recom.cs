@@ -39,6 +39,57 @@ namespace ProComm.Reman
 	}
 
 	/// <summary>
+	/// Product ID a device answered with
+	/// </summary>
+	public struct ProductId_Struct
+	{
+		public readonly byte[] deviceId;
+		public readonly byte[] productId;
+		public ProductId_Struct(byte[] deviceId, byte[] productId)
+		{
+			this.deviceId = deviceId;
+			this.productId = productId;
+		}
+	}
+
+	/// <summary>
+	/// What the link table metadata says of a device's tables
+	/// </summary>
+	public struct LinkTableMetadata_Struct
+	{
+		public readonly bool hasOutbound;
+		public readonly bool hasInbound;
+		/// <summary>
+		/// Maximum number of inbound entries, the rows the Inbound panel gets
+		/// </summary>
+		public readonly byte inboundSize;
+		/// <summary>
+		/// Byte 0: bit 0x20 outbound table supported, bit 0x10 inbound table supported; bytes 1 to
+		/// 4: current and maximum outbound size, current and maximum inbound size.
+		/// </summary>
+		public LinkTableMetadata_Struct(byte[] data)
+		{
+			this.hasOutbound = (data[0] & 0x20) != 0;
+			this.hasInbound = (data[0] & 0x10) != 0;
+			this.inboundSize = data[4];
+		}
+	}
+
+	/// <summary>
+	/// Link table metadata of a device
+	/// </summary>
+	public struct LinkTable_Struct
+	{
+		public readonly byte[] deviceId;
+		public readonly LinkTableMetadata_Struct metaData;
+		public LinkTable_Struct(byte[] deviceId, byte[] data)
+		{
+			this.deviceId = deviceId;
+			this.metaData = new LinkTableMetadata_Struct(data);
+		}
+	}
+
+	/// <summary>
 	/// Set linktable structure
 	/// </summary>
 	public struct Set_LinkTable_struct
