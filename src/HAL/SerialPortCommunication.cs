@@ -279,6 +279,9 @@ namespace ProComm.HAL
                                     isPortDisconnected = false;
                                     OnDeviceConnected?.Invoke(m_port.PortName);
                                 }
+                                // Mono raises no DataReceived event, so the waiting bytes are handed on from here.
+                                if (m_port.BytesToRead > 0)
+                                    Port_DataReceived(m_port, null);
                             }
                             else
                             {
