@@ -155,11 +155,15 @@ namespace ProComm
                         products.Add(item.Type);
                     }
 
-                    deviceTypeBox.DataSource = products;
-                    // Setting SelectedIndex to -1 after binding stops a type from being selected
+                    // Filled as items, not bound: under Mono a bound box set back to -1 chooses
+                    // its first item again (Clear would choose a type, and each add "Add by learn").
+                    deviceTypeBox.Items.Clear();
+                    deviceTypeBox.Items.AddRange(products.ToArray());
+                    // Setting SelectedIndex to -1 after filling stops a type from being selected
                     // automatically, so the user has to pick one.
                     deviceTypeBox.SelectedIndex = -1;
-                    addDeviceBox.DataSource = Common.EnOceanAddDeviceList;
+                    addDeviceBox.Items.Clear();
+                    addDeviceBox.Items.AddRange(Common.EnOceanAddDeviceList);
                     addDeviceBox.SelectedIndex = -1;
                     break;
 
@@ -393,6 +397,10 @@ namespace ProComm
             findTimer.Enabled = false;
             statusArea_Label.Text = DEFAULT_STATUS_AREA;
             WaitingSignalOff();
+            // A job that waited for a signal is over, so a later signal starts nothing of it.
+            ActionState = false;
+            IsGetDevice = false;
+            IsSetDevice = false;
             Movable = true;
             if (deviceConfigurationBtn.Enabled)
             {

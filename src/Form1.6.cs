@@ -695,6 +695,10 @@ namespace ProComm
             // closed; the status text then resets after half a second.
             if (waitingTime <= 0)
             {
+                // The job that waited is over, so a later signal starts nothing of it.
+                ActionState = false;
+                IsGetDevice = false;
+                IsSetDevice = false;
                 RecomEnabled(true);
                 WaitingSignalOff();
                 // The using block disposes the dialog once ShowDialog returns.
