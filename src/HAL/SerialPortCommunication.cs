@@ -391,13 +391,15 @@ namespace ProComm.HAL
                 {
                     byte singleData = (byte)i;
 
-                    // Overflow of the 255-byte raw buffer throws away the partial frame and stops
-                    // this read.
-                    if (_byteBuffer.Add(singleData) > _byteBuffer.max)
+                    // A full 255-byte raw buffer throws away the partial frame and stops this
+                    // read; the parser waits for the next sync byte.
+                    if (_byteBuffer.GetLength() == _byteBuffer.max)
                     {
                         _byteBuffer.Reset();
+                        u8State = RECEIVE_STATE.GET_SYNC_STATE;
                         break;
                     }
+                    _byteBuffer.Add(singleData);
 
                     switch (u8State)
                     {

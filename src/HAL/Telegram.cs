@@ -340,9 +340,9 @@ namespace ProComm.HAL
                 this.Rorg = 0xA5;
                 // FUNC is the top six bits of byte 0; the low two bits are the high bits of TYPE.
                 this.Func = (byte)(LearnTelegram[0] >> 2);
-                // Byte results are truncated, so TYPE keeps bits 1-0 of byte 0 as its top bits and
-                // the top five bits of byte 1 below; for example 0x02, 0x08 gives TYPE 0x81.
-                this.Type = (byte)((LearnTelegram[1] >> 3) | (LearnTelegram[0] << 6));
+                // TYPE is bits 1-0 of byte 0 above the top five bits of byte 1, as the sender
+                // packs FUNC<<2|TYPE>>5 and TYPE<<3; for example 0x02, 0x08 gives TYPE 0x41.
+                this.Type = (byte)((LearnTelegram[1] >> 3) | ((LearnTelegram[0] & 0x03) << 5));
                 // Byte 1 shifted left gives bits above the 11-bit manufacturer ID, so its top five
                 // bits (TYPE) are mixed in.
                 this.ManufacturerID = (ushort)(LearnTelegram[2] | (LearnTelegram[1] << 8));
