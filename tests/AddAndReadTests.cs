@@ -173,6 +173,38 @@ namespace ProComm.Tests
             });
         }
 
+        /// <summary>
+        /// Cancel ends the job that waited for the signal, so the next job's signal runs that job.
+        /// </summary>
+        [Fact]
+        public void CancelledSignalWaitLeavesNoJobBehind()
+        {
+            Ui.Run(() =>
+            {
+                using (var gateway = new Gateway())
+                using (var window = new MainWindow())
+                {
+                    Assert.True(Ui.WaitUntil(() => window.Connected));
+                    window.ChooseType("Temperature sensor");
+                    AddBatteryDevice(window, gateway);
+
+                    window.Click("actionBtn");
+                    Assert.True(Ui.WaitUntil(() => Shown<WaitingSignal09>()));
+                    // The user closes the "press learn button" window, then cancels the wait.
+                    var press = Application.OpenForms.OfType<WaitingSignal09>().First();
+                    press.Invoke((MethodInvoker)(() => Ui.Click(press, "noClearLogBtn")));
+                    Assert.True(Ui.WaitUntil(() => window.Get<Control>("cancelTimer").Enabled));
+                    window.Click("cancelTimer");
+                    window.Click("refreshBtn");
+                    Assert.True(Ui.WaitUntil(() => Shown<WaitingSignal09>()));
+                    gateway.Send("signal 01A00003");
+                    Assert.True(gateway.WaitFor("RX GET_CONFIG 01A00003"));
+                    Assert.True(window.Idle());
+                    Assert.DoesNotContain("01A00003 ACTION", gateway.Lines);
+                }
+            });
+        }
+
         [Fact]
         public void SectionButtonsShowOnePanelAndClearEmptiesAll()
         {
