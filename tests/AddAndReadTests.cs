@@ -233,7 +233,7 @@ namespace ProComm.Tests
 
                     window.Click("clearBtn");
                     Assert.Empty(window.ListedIds);
-                    Assert.Empty(panels.Where(p => window.Panel(p).Visible));
+                    Assert.DoesNotContain(panels, p => window.Panel(p).Visible);
                     Assert.Empty(window.Panel("mPanelDeviceConfiguration").Controls);
                     Assert.Empty(window.Panel("mPanelInbound").Controls);
                     Assert.Equal(-1, window.Get<ComboBox>("deviceTypeBox").SelectedIndex);

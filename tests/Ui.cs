@@ -16,12 +16,18 @@ namespace ProComm.Tests
     static class Ui
     {
         private static readonly BlockingCollection<Action> bodies = new BlockingCollection<Action>();
+        private static SynchronizationContext context;
+        private static Exception thrown;
 
         static Ui()
         {
             var thread = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                context = new WindowsFormsSynchronizationContext();
+                SynchronizationContext.SetSynchronizationContext(context);
+                // A failed check in a dialog's handler is kept for the test instead of an
+                // error window that would wait for a click.
+                Application.ThreadException += (s, e) => thrown = thrown ?? e.Exception;
                 foreach (Action body in bodies.GetConsumingEnumerable())
                     body();
             }) { IsBackground = true };
@@ -46,11 +52,24 @@ namespace ProComm.Tests
                     }
                     done.Set();
                 });
-                if (!done.Wait(TimeSpan.FromMinutes(4)))
-                    throw new TimeoutException("the window test did not end");
+                DateTime end = DateTime.Now.AddMinutes(2);
+                while (!done.Wait(500))
+                {
+                    if (thrown == null && DateTime.Now < end)
+                        continue;
+                    // A dialog left open holds the window thread: close the windows so the test
+                    // ends and the next one can run.
+                    context.Post(_ => { foreach (Form form in Application.OpenForms.Cast<Form>().ToArray()) form.Close(); }, null);
+                    if (!done.Wait(TimeSpan.FromSeconds(30)))
+                        throw new TimeoutException("the window test did not end");
+                    if (error == null && thrown == null)
+                        error = new TimeoutException("the window test left a dialog open");
+                }
             }
-            if (error != null)
-                ExceptionDispatchInfo.Capture(error).Throw();
+            Exception failure = thrown ?? error;
+            thrown = null;
+            if (failure != null)
+                ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
         /// <summary>
