@@ -15,7 +15,8 @@ namespace ProComm.Tests
 
         /// <summary>
         /// The program reads its catalogue from Resources beside its executable, which in a test
-        /// run is the test host: a link there points at the catalogue of this build.
+        /// run is the test host: a link there points at the catalogue of this build (each run
+        /// points it anew; the test host ends without running exit handlers).
         /// </summary>
         static MainWindow()
         {
@@ -24,7 +25,6 @@ namespace ProComm.Tests
             if (Path.GetFullPath(beside) != Path.GetFullPath(ours))
             {
                 Process.Start("ln", "-sfn \"" + ours + "\" \"" + beside + "\"").WaitForExit();
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => File.Delete(beside);
             }
             log4net.Config.XmlConfigurator.Configure(new FileInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProComm.exe.config")));
         }
