@@ -17,6 +17,15 @@ namespace ProComm.Tests
     {
         private static readonly string ConfigFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ProComm");
 
+        /// <summary>
+        /// Mono's file dialogs may open on the Desktop folder, and where a machine has none they
+        /// first show a message: the folder a user's desktop has is made here.
+        /// </summary>
+        static FileAndSettingsTests()
+        {
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop));
+        }
+
         [Fact]
         public void ExportThenImportBringsThePanelsBack()
         {
