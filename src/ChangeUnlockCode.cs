@@ -61,17 +61,10 @@ namespace ProComm
 			{
 				LogHelper.StoreLog("Change unlock code button is clicked");
 
-				// The same rule as the Settings window: empty, 00000000 and FFFFFFFF are refused,
-				// and a short entry is padded with zeros on the right.
-				string code = newCodeTextBox.Text.Trim().ToUpperInvariant();
-				if (code == "" || code == "00000000" || code == "FFFFFFFF")
-				{
-					messageLabel.Text = "Enter a new code other than 00000000 and FFFFFFFF.";
-					return;
-				}
-
-				code = code.PadRight(8, '0');
-				if (code == "00000000")
+				// The same rule as the Settings window: a short entry is padded with zeros on the
+				// right, and empty, 00000000 and FFFFFFFF are refused.
+				string code = newCodeTextBox.Text.Trim().ToUpperInvariant().PadRight(8, '0');
+				if (code == "00000000" || code == "FFFFFFFF")
 				{
 					messageLabel.Text = "Enter a new code other than 00000000 and FFFFFFFF.";
 					return;

@@ -48,16 +48,8 @@ namespace ProComm.Stubs.Gateway
 
         static int Main(string[] args)
         {
-            // Default: the devices.txt nearest above the exe (stubs/gateway/ for bin/Debug/net48/).
+            // run.sh passes the devices.txt beside it.
             string devicesPath = "devices.txt";
-            for (DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-            {
-                if (File.Exists(Path.Combine(dir.FullName, "devices.txt")))
-                {
-                    devicesPath = Path.Combine(dir.FullName, "devices.txt");
-                    break;
-                }
-            }
             try
             {
                 for (int i = 0; i < args.Length; i++)
