@@ -103,6 +103,7 @@ namespace ProComm.Tests
                             Ui.Click(settings, "saveUnlockBtn");
                             Assert.True(Ui.WaitUntil(() => window.Get<byte[]>("UnlockCode").SequenceEqual(chosen)));
                             Assert.Equal(BitConverter.ToUInt32(chosen, 0), new Properties.Settings().UnlockCode);
+                            Assert.Equal("Light", new Properties.Settings().LogLevel);
 
                             Ui.Click(settings, "logBtn");
                             Ui.Field<ComboBox>(settings, "mComboBoxLogLevel").SelectedItem = "Full";

@@ -7,6 +7,19 @@ namespace ProComm.Properties
     {
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
+        public Settings()
+        {
+            // Mono saves a setting that still holds its default as an empty value: each value is
+            // assigned before a save so that it is written as it is.
+            SettingsSaving += (sender, e) =>
+            {
+                foreach (global::System.Configuration.SettingsPropertyValue value in PropertyValues)
+                {
+                    value.PropertyValue = value.PropertyValue;
+                }
+            };
+        }
+
         public static Settings Default
         {
             get { return defaultInstance; }
