@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -10,8 +11,10 @@ namespace ProComm.Tests
 {
     /// <summary>
     /// The shipped catalogue (config.xml, RxEEP.xml, the DDFs) as the program reads it, and the
-    /// text conversions its values and the typed IDs go through.
+    /// text conversions its values and the typed IDs go through. One test points the catalogue
+    /// link beside the test host elsewhere for a while, so no window test runs meanwhile.
     /// </summary>
+    [Collection("Window")]
     public class CatalogueTests
     {
         private static string Eep(EepStruct eep)
@@ -19,20 +22,57 @@ namespace ProComm.Tests
             return $"{eep.Rorg:X2}-{eep.Func:X2}-{eep.Type:X2}";
         }
 
-        [Fact]
-        public void ConfigListsEachTypeWithItsProductAndEeps()
+        private static string[] Devices()
         {
             RuntimeHelpers.RunClassConstructor(typeof(MainWindow).TypeHandle);
 
-            var devices = ParseConfig.Parse().Select(d => d.Type + " | " + (d.IsMainsPowered ? "mains" : "battery") + " | " +
+            return ParseConfig.Parse().Select(d => d.Type + " | " + (d.IsMainsPowered ? "mains" : "battery") + " | " +
                 string.Join(", ", d.DdfFiles.Select(f => f.FileName + " " + BitConverter.ToString(f.productId).Replace("-", ""))) + " | TX " +
-                string.Join(", ", d.TxEEPs.Select(Eep)) + " | RX " + string.Join(", ", d.RxEEPs.Select(e => Eep(e) + " " + e.Description)));
+                string.Join(", ", d.TxEEPs.Select(Eep)) + " | RX " + string.Join(", ", d.RxEEPs.Select(e => Eep(e) + " " + e.Description))).ToArray();
+        }
+
+        [Fact]
+        public void ConfigListsEachTypeWithItsProductAndEeps()
+        {
+            var devices = Devices();
 
             Assert.Equal(new[]
             {
                 "Switch actuator | mains | SwitchActuator 07FF00000001 | TX A5-38-08 | RX F6-02-01 Rocker switch, 2 rocker, A5-38-08 Central command, gateway",
                 "Temperature sensor | battery | TemperatureSensor 07FF00000002 | TX A5-02-05 | RX "
             }, devices);
+        }
+
+        [Fact]
+        public void AnEntryWithoutAnOptionalElementLosesNoDevicesOrParameters()
+        {
+            string ours = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
+            string beside = Path.Combine(Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources");
+            string catalogue = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(catalogue, "DDF"));
+            File.WriteAllText(Path.Combine(catalogue, "config.xml"),
+                "<Devices><Device type=\"Sensor\"><DDF_File>Sensor</DDF_File></Device></Devices>");
+            File.WriteAllText(Path.Combine(catalogue, "RxEEP.xml"), "<Devices>" +
+                "<Device><Eep><Rorg>0xF6</Rorg><Func>0x02</Func><Type>0x01</Type></Eep></Device>" +
+                "<Device><Eep><Rorg>0xF6</Rorg><Func>0x02</Func><Type>0x01</Type></Eep><Description>Rocker</Description></Device></Devices>");
+            File.WriteAllText(Path.Combine(catalogue, "DDF", "Sensor.xml"), "<Device Product_ID=\"0x07FF00000009\">" +
+                "<TX><EURID><EEP><Rorg>0xA5</Rorg><Func>0x02</Func></EEP></EURID></TX>" +
+                "<RX><EEP><Rorg>0xF6</Rorg><Func>0x02</Func><Type>0x01</Type></EEP></RX>" +
+                "<Param index=\"0\"><Enum><Default_Value>0</Default_Value><Length_In_Bytes>1</Length_In_Bytes><EnumList>" +
+                "<Enum_Value index=\"0\"><Description>Off</Description></Enum_Value></EnumList></Enum></Param></Device>");
+            RuntimeHelpers.RunClassConstructor(typeof(MainWindow).TypeHandle);
+            Process.Start("ln", "-sfn \"" + catalogue + "\" \"" + beside + "\"").WaitForExit();
+            try
+            {
+                Assert.Equal(new[] { "Sensor | battery | Sensor 07FF00000009 | TX A5-02-00 | RX F6-02-01 Rocker" }, Devices());
+                var parameters = ParseDDF.Parse(Path.Combine(catalogue, "DDF", "Sensor.xml"));
+                Assert.Equal("0 : 0 Off", parameters.Single().Index + " " + parameters.Single().Description + ": " +
+                    string.Join(", ", parameters.Single().Enum.EnumList.Select(v => v.EnumValue.Index + " " + v.EnumValue.Description)));
+            }
+            finally
+            {
+                Process.Start("ln", "-sfn \"" + ours + "\" \"" + beside + "\"").WaitForExit();
+            }
         }
 
         [Theory]

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using ProComm.API;
 using ProComm.HAL;
 using ProComm.Reman;
@@ -56,7 +58,10 @@ namespace ProComm.Tests
             Assert.Equal(Device, telegram.DeviceId);
             Assert.Equal(Hex(user).Skip(1), telegram.Data);
             if (type == Data_Type.LEARN_4BS)
+            {
                 Assert.Equal(eep, $"{telegram.Learn4BS.Rorg:X2}-{telegram.Learn4BS.Func:X2}-{telegram.Learn4BS.Type:X2}");
+                Assert.Equal(0x7FF, telegram.Learn4BS.ManufacturerID);
+            }
             if (type == Data_Type.DATA_UTE)
                 Assert.Equal(eep, $"{telegram.DataUte.Rorg:X2}-{telegram.DataUte.Func:X2}-{telegram.DataUte.Type:X2}");
         }
@@ -150,6 +155,31 @@ namespace ProComm.Tests
             }
         }
 
+        [Fact]
+        public void DataReceivedHandsOnEachFrameOfABurstAndOutlivesAFailingHandler()
+        {
+            byte[] first = TelegramTests.Frame(2, Hex("00 FF A0 00 00"), Hex("09"));
+            byte[] second = TelegramTests.Frame(2, Hex("00 01 A0 B0 C0"), Hex("09"));
+            MethodInfo dataReceived = typeof(SerialPortCommunication).GetMethod("Port_DataReceived", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (var pty = new Pty())
+            {
+                SerialPort port = Ui.Field<SerialPort>(pty.Port, "m_port");
+                var received = new List<byte[]>();
+                SerialPortCommunication.DeviceDataArrayReceived keep = data => received.Add(data);
+                pty.Port.OnDeviceDataArrayReceived += keep;
+                pty.Write(Common.ConcatArrays(first, second));
+                Thread.Sleep(100);
+                dataReceived.Invoke(pty.Port, new object[] { port, null });
+                Assert.Equal(new[] { first, second }, received);
+
+                pty.Port.OnDeviceDataArrayReceived -= keep;
+                pty.Port.OnDeviceDataArrayReceived += data => throw new InvalidOperationException("handler failed");
+                pty.Write(first);
+                Thread.Sleep(100);
+                dataReceived.Invoke(pty.Port, new object[] { port, null });
+            }
+        }
+
         /// <summary>
         /// Each sender with the frames it must write, from DESIGN.md: "earliest ms | type | data |
         /// optional".
@@ -193,6 +223,10 @@ namespace ProComm.Tests
             new object[] { "get parameter", (Action<SerialPortCommunication>)(p => Recom.GetParameter(Device, 1, 2, p, 50)), new[]
             {
                 "50 | 07 | 02 30 07 FF 00 01 00 02 00 | 01 A0 00 01 00 00 00 00 FF 00"
+            } },
+            new object[] { "get parameter above 255", (Action<SerialPortCommunication>)(p => Recom.GetParameter(Device, 0x0102, 0x0203, p, 50)), new[]
+            {
+                "50 | 07 | 02 30 07 FF 01 02 02 03 00 | 01 A0 00 01 00 00 00 00 FF 00"
             } },
             new object[] { "set parameter", (Action<SerialPortCommunication>)(p => Recom.SetParameter(Device,
                 new List<Set_Parameter_struct> { new Set_Parameter_struct(0, 1, 1), new Set_Parameter_struct(0x0102, 2, 0x1234) }, p)), new[]

@@ -56,8 +56,8 @@ namespace ProComm.DDF
                 var rootDDf = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources", "DDF");
                 var productsIds = System.IO.Directory.EnumerateFiles(rootDDf, "*.xml");
                 
-                // One instance is reused for every EEP; as a struct it is copied on each Add, but
-                // fields not set again, such as Description, carry over from the previous EEP.
+                // One instance is reused for every EEP and cleared before each one; as a struct it
+                // is copied on each Add.
                 EepStruct eep = new EepStruct();
                 foreach (string currentEep in rxeepFile)
                 {
@@ -81,9 +81,8 @@ namespace ProComm.DDF
                     if (node.Attributes != null && node.Attributes["type"] != null) Dev.Type = node.Attributes["type"].Value;
                     else continue;
 
-                    // SelectNodes is never null, so a device with no MainsPowered element throws
-                    // here and fails the whole parse.
-                    if (node.SelectNodes("MainsPowered") != null)
+                    // A device with no MainsPowered element keeps the default, battery-powered.
+                    if (node.SelectNodes("MainsPowered").Count > 0)
                     {
                         if(node.SelectNodes("MainsPowered")[0].InnerText.Equals("Yes", StringComparison.OrdinalIgnoreCase)) Dev.IsMainsPowered = true;
                         else Dev.IsMainsPowered = false;
@@ -96,8 +95,8 @@ namespace ProComm.DDF
 
                         foreach (XmlNode _node in node.SelectNodes("DDF_File"))
                         {
-                            // InnerText is never null, so empty file names go on and match every
-                            // file by Contains.
+                            // InnerText is never null, so empty file names go on and match no
+                            // file.
                             if (_node.InnerText == null) continue;
 
                             DdfStruct ddfStruct = new DdfStruct
@@ -106,9 +105,8 @@ namespace ProComm.DDF
                             };
                             foreach (string currentFile in productsIds)
                             {
-                                // Matches by substring of the full path, so the first file
-                                // containing the name is used.
-                                if (!currentFile.Contains(_node.InnerText)) continue;
+                                // Matches the file name without its extension.
+                                if (System.IO.Path.GetFileNameWithoutExtension(currentFile) != _node.InnerText) continue;
 
                                 XmlDocument loadedProductId = new XmlDocument();
                                 loadedProductId.Load(currentFile);
@@ -129,11 +127,12 @@ namespace ProComm.DDF
                                         {
                                             foreach (XmlNode _span in span.SelectNodes("EEP"))
                                             {
-                                                // These checks always pass; a missing Rorg, Func or
-                                                // Type element throws and fails the whole parse.
-                                                if (_span.SelectNodes("Rorg") != null) eep.Rorg = ConvertStr.ToByte(_span.SelectNodes("Rorg")[0].InnerText);
-                                                if (_span.SelectNodes("Func") != null) eep.Func = ConvertStr.ToByte(_span.SelectNodes("Func")[0].InnerText);
-                                                if (_span.SelectNodes("Type") != null) eep.Type = ConvertStr.ToByte(_span.SelectNodes("Type")[0].InnerText);
+                                                // A missing Rorg, Func or Type element leaves that
+                                                // field 0.
+                                                eep = new EepStruct();
+                                                if (_span.SelectNodes("Rorg").Count > 0) eep.Rorg = ConvertStr.ToByte(_span.SelectNodes("Rorg")[0].InnerText);
+                                                if (_span.SelectNodes("Func").Count > 0) eep.Func = ConvertStr.ToByte(_span.SelectNodes("Func")[0].InnerText);
+                                                if (_span.SelectNodes("Type").Count > 0) eep.Type = ConvertStr.ToByte(_span.SelectNodes("Type")[0].InnerText);
                                                 Dev.TxEEPs.Add(eep);
                                             }
                                         }
@@ -144,9 +143,10 @@ namespace ProComm.DDF
                                     {
                                         foreach (XmlNode rx_span in productIDnodeRX.SelectNodes("EEP"))
                                         {
-                                            if (rx_span.SelectNodes("Rorg") == null) continue;
-                                            if (rx_span.SelectNodes("Func") == null) continue;
-                                            if (rx_span.SelectNodes("Type") == null) continue;
+                                            if (rx_span.SelectNodes("Rorg").Count == 0) continue;
+                                            if (rx_span.SelectNodes("Func").Count == 0) continue;
+                                            if (rx_span.SelectNodes("Type").Count == 0) continue;
+                                            eep = new EepStruct();
                                             eep.Rorg = ConvertStr.ToByte(rx_span.SelectNodes("Rorg")[0].InnerText);
                                             eep.Func = ConvertStr.ToByte(rx_span.SelectNodes("Func")[0].InnerText);
                                             eep.Type = ConvertStr.ToByte(rx_span.SelectNodes("Type")[0].InnerText);
@@ -158,9 +158,9 @@ namespace ProComm.DDF
                                                 bool stop = false;
                                                 foreach (XmlNode rxEeps_span in rxeepSpec.SelectNodes("Eep"))
                                                 {
-                                                    if (rxEeps_span.SelectNodes("Rorg") == null) continue;
-                                                    if (rxEeps_span.SelectNodes("Func") == null) continue;
-                                                    if (rxEeps_span.SelectNodes("Type") == null) continue;
+                                                    if (rxEeps_span.SelectNodes("Rorg").Count == 0) continue;
+                                                    if (rxEeps_span.SelectNodes("Func").Count == 0) continue;
+                                                    if (rxEeps_span.SelectNodes("Type").Count == 0) continue;
                                                     if (rx_span.SelectNodes("Rorg")[0].InnerText == rxEeps_span.SelectNodes("Rorg")[0].InnerText &&
                                                         rx_span.SelectNodes("Func")[0].InnerText == rxEeps_span.SelectNodes("Func")[0].InnerText &&
                                                         rx_span.SelectNodes("Type")[0].InnerText == rxEeps_span.SelectNodes("Type")[0].InnerText)
@@ -171,7 +171,7 @@ namespace ProComm.DDF
 
                                                 }
                                                 if (!stop) continue;
-                                                if (rxeepSpec.SelectNodes("Description") != null)
+                                                if (rxeepSpec.SelectNodes("Description").Count > 0)
                                                 {
                                                     eep.Description = rxeepSpec.SelectNodes("Description")[0].InnerText;
 
@@ -181,8 +181,8 @@ namespace ProComm.DDF
                                                 }
                                             }
                                             
-                                            // Added even without a catalogue match, then with the
-                                            // Description left from an earlier EEP.
+                                            // Added even without a catalogue match, then with no
+                                            // Description.
                                             Dev.RxEEPs.Add(eep);
                                         }
                                     }
@@ -190,7 +190,7 @@ namespace ProComm.DDF
                                     // matched file is used.
                                     break;
                                 }//End Foreach(id in Resource)
-                                // Only the first file whose path contains the name is read.
+                                // Only the first file of that name is read.
                                 break;
                             }
                         }//End Foreach(eepnode in Spec.eep)

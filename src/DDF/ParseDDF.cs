@@ -91,10 +91,8 @@ namespace ProComm.DDF
 
                     if (node.Attributes != null && node.Attributes["index"] != null)
                         param.Index = ConvertStr.ToByte(node.Attributes["index"].Value);
-                    // SelectNodes never returns null, so this check always passes and a missing
-                    // Description throws on [0], which the catch turns into null for the whole
-                    // file.
-                    if (node.SelectNodes("Description") != null)
+                    // A Param with no Description keeps an empty one.
+                    if (node.SelectNodes("Description").Count > 0)
                         param.Description = node.SelectNodes("Description")[0].InnerText;
 
                     // Several Enum elements overwrite the same fields; their value lists are all
@@ -104,16 +102,16 @@ namespace ProComm.DDF
                         param.Enum.HasEnum = true;
 
 
-                        if (node_enum.SelectNodes("Default_Value") != null)
+                        if (node_enum.SelectNodes("Default_Value").Count > 0)
                             param.Enum.DefaultValue = ConvertStr.ToByte(node_enum.SelectNodes("Default_Value")[0].InnerText);
-                        if (node_enum.SelectNodes("Length_In_Bytes") != null)
+                        if (node_enum.SelectNodes("Length_In_Bytes").Count > 0)
                             param.Enum.LengthInBytes = ConvertStr.ToByte(node_enum.SelectNodes("Length_In_Bytes")[0].InnerText);
 
                         foreach (XmlNode node_enumlist in node_enum.SelectNodes("EnumList"))
                         {
                             // Count is cast to byte, so more than 255 values wrap; with several
-                            // EnumLists it holds only the last list's size.
-                            param.Enum.Count = (byte)node_enumlist.SelectNodes("Enum_Value").Count;
+                            // EnumLists it holds the size of all of them.
+                            param.Enum.Count += (byte)node_enumlist.SelectNodes("Enum_Value").Count;
                             foreach (XmlNode node_enum_val in node_enumlist.SelectNodes("Enum_Value"))
                             {
                                 EnumListStruct enum_val;
@@ -121,7 +119,7 @@ namespace ProComm.DDF
 
                                 if (node_enum_val.Attributes != null && node_enum_val.Attributes["index"] != null)
                                     enum_val.EnumValue.Index = ConvertStr.ToByte(node_enum_val.Attributes["index"].Value);
-                                if (node_enum_val.SelectNodes("Description") != null)
+                                if (node_enum_val.SelectNodes("Description").Count > 0)
                                     enum_val.EnumValue.Description = node_enum_val.SelectNodes("Description")[0].InnerText;
 
                                 param.Enum.EnumList.Add(enum_val);
@@ -134,31 +132,31 @@ namespace ProComm.DDF
                     {
                         param.Scaled.HasScaled = true;
 
-                        if (node_scaled.SelectNodes("Length_In_Bytes") != null)
+                        if (node_scaled.SelectNodes("Length_In_Bytes").Count > 0)
                             param.Scaled.Length_In_Bytes = ConvertStr.ToByte(node_scaled.SelectNodes("Length_In_Bytes")[0].InnerText);
 
                         // Default_Value is parsed as a decimal integer, not through ConvertStr
                         // like the enum fields.
-                        if (node_scaled.SelectNodes("Default_Value") != null)
+                        if (node_scaled.SelectNodes("Default_Value").Count > 0)
                         {
                             param.Scaled.Default_Value = Convert.ToInt32(node_scaled.SelectNodes("Default_Value")[0].InnerText);
                         }
-                        if (node_scaled.SelectNodes("Unit") != null)
+                        if (node_scaled.SelectNodes("Unit").Count > 0)
                             param.Scaled.Unit = node_scaled.SelectNodes("Unit")[0].InnerText;
 
                         foreach (XmlNode node_range in node_scaled.SelectNodes("Range"))
                         {
-                            if (node_range.SelectNodes("Min") != null)
+                            if (node_range.SelectNodes("Min").Count > 0)
                                 param.Scaled.Range.Min = Convert.ToInt32(node_range.SelectNodes("Min")[0].InnerText);
-                            if (node_range.SelectNodes("Max") != null)
+                            if (node_range.SelectNodes("Max").Count > 0)
                                 param.Scaled.Range.Max = Convert.ToInt32(node_range.SelectNodes("Max")[0].InnerText);
                         }
 
                         foreach (XmlNode node_Scale in node_scaled.SelectNodes("Scale"))
                         {
-                            if (node_Scale.SelectNodes("Min") != null)
+                            if (node_Scale.SelectNodes("Min").Count > 0)
                                 param.Scaled.Scale.Min = Convert.ToInt32(node_Scale.SelectNodes("Min")[0].InnerText);
-                            if (node_Scale.SelectNodes("Max") != null)
+                            if (node_Scale.SelectNodes("Max").Count > 0)
                                 param.Scaled.Scale.Max = Convert.ToInt32(node_Scale.SelectNodes("Max")[0].InnerText);
                         }
                     }

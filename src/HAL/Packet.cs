@@ -65,9 +65,7 @@ namespace ProComm.HAL
                 if (OptionalLength > 0)
                 {
                     OptionalData = new byte[OptionalLength];
-                    // This offset reads DataPayload.Length, so a frame with optional data but a
-                    // zero data length throws here.
-                    Array.Copy(packet, 6 + DataPayload.Length, OptionalData, 0, OptionalData.Length);
+                    Array.Copy(packet, 6 + DataLength, OptionalData, 0, OptionalData.Length);
                 }
                 else
                 {

@@ -326,9 +326,8 @@ namespace ProComm.HAL
                     SerialPort serialPort = ((SerialPort)sender);
                     if (serialPort.IsOpen == true)
                     {
-                        // Waits briefly so the rest of the error bytes arrive before ReadExisting.
-                        Thread.Sleep(100);
-                        string deviceDataError = serialPort.ReadExisting();
+                        // Hands on the kind of error; the waiting bytes stay for the frame parser.
+                        string deviceDataError = e.EventType.ToString();
                         OnDeviceDataErrorReceived?.Invoke(deviceDataError);
                     }
                 }
@@ -351,7 +350,8 @@ namespace ProComm.HAL
                 {
                     SerialPort serialPort = ((SerialPort)sender);
 
-                    if (serialPort.IsOpen == true)
+                    // Several frames may arrive in one burst; each is read before returning.
+                    while (serialPort.IsOpen == true && serialPort.BytesToRead > 0)
                     {
                         if (serialPort.BytesToRead == 0) return;
 
@@ -368,16 +368,16 @@ namespace ProComm.HAL
             }
             catch (Exception ex)
             {
+                // Not rethrown: on the serial event thread nothing would catch it.
                 if (OnDeviceDataArrayReceived != null)
                     LogHelper.StoreLogError(ex.Message);
-                throw ex;
             }
         }
 
         /// <summary>
         /// Parser state is kept in fields, so a frame split over several DataReceived events is
         /// finished on a later call. Returns the first valid frame and leaves any bytes after it
-        /// unread until the next event.
+        /// unread until the next call.
         /// </summary>
         public byte[] Read(SerialPort comPort)
         {
@@ -726,7 +726,7 @@ namespace ProComm.HAL
             string calCulated_CRC = string.Empty;
             string received_CRC = string.Empty;
             string actualData = string.Empty;
-            if (string.IsNullOrEmpty(dataframe2) == false)
+            if (dataframe2.Length >= 5)
             {
                 actualData = dataframe2.Substring(0, dataframe2.Length - 5);
                 if (received_CRC.Length == 3)

@@ -343,9 +343,8 @@ namespace ProComm.HAL
                 // TYPE is bits 1-0 of byte 0 above the top five bits of byte 1, as the sender
                 // packs FUNC<<2|TYPE>>5 and TYPE<<3; for example 0x02, 0x08 gives TYPE 0x41.
                 this.Type = (byte)((LearnTelegram[1] >> 3) | ((LearnTelegram[0] & 0x03) << 5));
-                // Byte 1 shifted left gives bits above the 11-bit manufacturer ID, so its top five
-                // bits (TYPE) are mixed in.
-                this.ManufacturerID = (ushort)(LearnTelegram[2] | (LearnTelegram[1] << 8));
+                // The 11-bit manufacturer ID is the low three bits of byte 1 above byte 2.
+                this.ManufacturerID = (ushort)(LearnTelegram[2] | ((LearnTelegram[1] & 0x07) << 8));
                 this.LrnType = Convert.ToBoolean((LearnTelegram[3] & 0x80) >> 7);
                 this.EepResult = Convert.ToBoolean((LearnTelegram[3] & 0x40) >> 6);
                 this.LrnResult = Convert.ToBoolean((LearnTelegram[3] & 0x20) >> 5);

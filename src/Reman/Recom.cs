@@ -304,8 +304,8 @@ namespace ProComm.Reman
 			// size means updating all three.
 			byte[] header = { 0x55, 0x00, 0x09, 0x0A, 0x07, 0xAD };
 			byte[] optionalData = { deviceId[0], deviceId[1], deviceId[2], deviceId[3], 0x00, 0x00, 0x00, 0x00, 0xFF, 0x00 };
-			// Only the low byte of each index is sent; e.g. 0x0105 goes out as 00 05.
-			byte[] data = { 0x02, 0x30, 0x07, 0xFF, 0x00, (byte)startIndex, 0x00, (byte)endIndex, 0x00 };
+			// Each index is sent high byte first; e.g. 0x0105 goes out as 01 05.
+			byte[] data = { 0x02, 0x30, 0x07, 0xFF, (byte)(startIndex >> 8), (byte)startIndex, (byte)(endIndex >> 8), (byte)endIndex, 0x00 };
 			byte[] crcd = new byte[] { Crc8.ComputeChecksum(Common.ConcatArrays(data, optionalData)) };
 			byte[] packet = Common.ConcatArrays(header, data, optionalData, crcd);
 			await Task.Delay(time);
