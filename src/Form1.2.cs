@@ -281,9 +281,9 @@ namespace ProComm
                                             // done, so the first acknowledge is treated as a
                                             // link-table acknowledge.
                                             IsParametersSet = true;
-                                            // If entries is null, entries.Count is still evaluated
-                                            // and throws; the exception is only logged.
-                                            if (entries != null || entries.Count == 0)
+                                            // With no link entries either there is nothing to
+                                            // write, so the set fails and the device is locked.
+                                            if (entries != null && entries.Count > 0)
                                             {
                                                 // Link entries are sent in batches of at most 10;
                                                 // e.g. 7 entries go in one call, 25 go as 10 now and
@@ -302,6 +302,7 @@ namespace ProComm
                                             }
                                             else
                                             {
+                                                IsSetDevice = false;
                                                 Lock(500, bytes, "Set configuration failed");
                                             }
                                         }
@@ -357,7 +358,7 @@ namespace ProComm
                                         StartSetInbound(bytes, entries_Last, 3, (byte)entries.Count);
                                     } else
                                     {
-                                        List<Set_LinkTable_struct> entries_10 = GetEntryAlias(InboundSet, 10);
+                                        List<Set_LinkTable_struct> entries_10 = GetEntryAlias(InboundSet, InboundSet + 10);
                                         // A full middle batch ends at InboundSet + 10, e.g. 10
                                         // becomes 20; the cast to byte wraps once this goes past
                                         // 255.
@@ -780,6 +781,14 @@ namespace ProComm
                         case Data_Type.GET_PRODUCT_ID_RESPONSE:
                             {
                                 byte[] productId = telegramHAL.Data;
+                                // Only the device add-by-ID is unlocking counts; any other sender
+                                // is locked again.
+                                if (AddByIdDevice == null || !AddByIdDevice.SequenceEqual(telegramHAL.DeviceId))
+                                {
+                                    if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
+                                        Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
+                                    break;
+                                }
                                 // A matching sender with an invalid product ID returns here; a
                                 // non-matching sender with an invalid ID is locked by the check
                                 // below and then leaves the switch.
@@ -872,13 +881,14 @@ namespace ProComm
                 else
                 {
                     // In idle mode only IDs already in the list are handled; an unknown device
-                    // replying with a product ID is locked unconditionally, without the ChipId
-                    // check.
+                    // replying with a product ID is locked, with the ChipId check of the other
+                    // modes.
                     if (!DeviceIdList.Contains(deviceId))
                     {
                         if (telegramHAL.DataType == Data_Type.GET_PRODUCT_ID_RESPONSE)
                         {
-                            Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
+                            if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
+                                Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                         }
                         return;
                     }

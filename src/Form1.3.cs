@@ -450,7 +450,7 @@ namespace ProComm
         {
             // The dialog runs on its own thread with its own message loop, so the main form stays
             // responsive during the countdown.
-            Thread t = new Thread(() => new WaitingSignal09(serialPort, deviceId).ShowDialog()); 
+            Thread t = new Thread(() => { using (WaitingSignal09 window = new WaitingSignal09(serialPort, deviceId)) window.ShowDialog(); });
             t.Start();
 
             waitingSignalTimer.Enabled = true;
@@ -525,6 +525,7 @@ namespace ProComm
         {
             statusArea_Label.Text = "Unlocking the device";
             unlockIsDone = false;
+            AddByIdDevice = deviceId;
 
             int i = 0;
             while (i < attempt)

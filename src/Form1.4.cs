@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 using ProComm.DDF;
 using System.IO;
@@ -44,6 +45,8 @@ namespace ProComm
                     uint index = 0, value = 0;
 
                     byte Datatype = 1;
+                    // A row whose value cannot be read is left out instead of being sent.
+                    bool sendable = true;
                     foreach (Control ctrl in parent.Controls)
                     {
                         if ((ctrl.Name == "index" + index_num) && (ctrl.GetType() == typeof(MetroFramework.Controls.MetroLabel)))
@@ -59,6 +62,12 @@ namespace ProComm
                         }
                         else if ((ctrl.Name == "combo" + index_num) && (ctrl.GetType() == typeof(MetroFramework.Controls.MetroComboBox)))
                         {
+                            if ((ctrl as MetroFramework.Controls.MetroComboBox).SelectedIndex < 0)
+                            {
+                                NotifyUser("Parameter " + index.ToString() + " has no value selected");
+                                sendable = false;
+                                continue;
+                            }
                             value = Convert.ToUInt32((ctrl as MetroFramework.Controls.MetroComboBox).SelectedIndex);
                         }
                         else if ((ctrl.Name == "scaleBox" + index_num) && (ctrl.GetType() == typeof(MetroFramework.Controls.MetroTextBox)))
@@ -88,31 +97,28 @@ namespace ProComm
                                 }
                             }
                             // The -1 initial values act as "label not found", so any label that
-                            // really shows -1 is treated as missing too. The continue only leaves
-                            // the inner control loop for this scaleBox. The entry for this
-                            // parameter is still added afterwards, with whatever value was set
-                            // before.
-                            if (!((maxrange != -1) && (maxrange != -1) && (minvalue != -1) && (maxvalue != -1)))
+                            // really shows -1 is treated as missing too. Such a parameter is not
+                            // sent.
+                            if (!((minrange != -1) && (maxrange != -1) && (minvalue != -1) && (maxvalue != -1)))
                             {
                                 NotifyUser("Parameter " + index.ToString() + " has wrong range or scale");
+                                sendable = false;
                                 continue;
                             }
                             decimal dvalue = 0;
-                            // Turns a dot into a comma before Convert.ToDecimal, which uses the
-                            // current culture. The text must therefore parse with a comma as the
-                            // decimal separator. In a culture that uses the dot, "1.5" becomes
-                            // "1,5" and is read as 15.
-                            string ctrText = ctrl.Text.Replace('.', ',');
+                            // Turns a comma into a dot and parses with the invariant culture, so
+                            // "1,5" and "1.5" both read as 1.5 whatever the machine's culture.
+                            string ctrText = ctrl.Text.Replace(',', '.');
                             // An empty box is sent as the minimum display value. Values outside
                             // the range are clamped to the nearest bound before scaling.
                             if (ctrText == "")
                                 dvalue = minvalue;
-                            else if (Convert.ToDecimal(ctrText) < minvalue)
+                            else if (Convert.ToDecimal(ctrText, CultureInfo.InvariantCulture) < minvalue)
                                 dvalue = minvalue;
-                            else if (Convert.ToDecimal(ctrText) > maxvalue)
+                            else if (Convert.ToDecimal(ctrText, CultureInfo.InvariantCulture) > maxvalue)
                                 dvalue = maxvalue;
                             else
-                                dvalue = Convert.ToDecimal(ctrText);
+                                dvalue = Convert.ToDecimal(ctrText, CultureInfo.InvariantCulture);
 
                             // Maps the typed value linearly from the displayed range [minvalue,
                             // maxvalue] onto the raw device range [minrange, maxrange]. Example:
@@ -133,6 +139,8 @@ namespace ProComm
                                 Datatype = 4;
                         }
                     }
+                    if (!sendable)
+                        continue;
                     // The cast to ushort keeps only the low 16 bits of the index read from the
                     // label.
                     Set_Parameter_struct ps = new Set_Parameter_struct((ushort)index, Datatype, value);
@@ -163,6 +171,8 @@ namespace ProComm
                 // are ticked, only the parameters are taken here, and the link-table ticks stay
                 // set.
                 parameters = ParameterList(mPanelDeviceConfiguration);
+                // Entries of an earlier set are not kept: a parameter set writes no link rows.
+                entries = null;
                 if ((parameters == null) || (parameters.Count == 0))
                 {
                     entries = SetLinkTableEntry();
@@ -271,7 +281,7 @@ namespace ProComm
                                 if (ctrl.Text.Length < 1)
                                     deviceChanel = 0;
                                 else
-                                    deviceChanel = ConvertStr.ToByteArray(ctrl.Text)[0];
+                                    deviceChanel = ConvertStr.ToByteArray(ctrl.Text.PadLeft(2, '0'))[0];
                             }
                         }
                         if (!sendable)
@@ -626,9 +636,10 @@ namespace ProComm
             }
             catch (Exception ex)
             {
-                // Errors are only logged, so a bad file leaves the form partly filled with no
-                // message shown.
+                // Errors are logged and shown in the notice line; a file that fails while being
+                // applied can still leave the form partly filled.
                 LogHelper.StoreLogError(ex.Message, "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "Import");
+                NotifyUser("The file could not be imported");
             }
         }
 

@@ -425,9 +425,9 @@ namespace ProComm
 
         private void RemoteLearn_timer_Tick(object sender, EventArgs e)
         {
-            // More than two characters means the box holds other text than the countdown, so the
-            // timer stops.
-            if (timeLabel.Text.Length > 2)
+            // More than two characters means the box holds other text than the countdown, and none
+            // means the countdown was ended elsewhere (Clear, Cancel), so the timer stops.
+            if (timeLabel.Text.Length > 2 || timeLabel.Text.Length == 0)
             { remoteLearn_timer.Enabled = false; return; }
             int sec = Convert.ToInt32(timeLabel.Text);
             sec--;
@@ -681,6 +681,10 @@ namespace ProComm
             if (productIdToSet == null)
                 return;
             if (productIdToSet == CurrentProductId)
+                return;
+            // A load still running (its button not yet re-enabled by EnableParameter) is not
+            // joined by a second one filling the same panel.
+            if (!deviceConfigurationBtn.Enabled)
                 return;
             // The button is re-enabled by EnableParameter once loading ends.
             deviceConfigurationBtn.Enabled = false;

@@ -155,6 +155,7 @@ namespace ProComm
         private bool metadataIsReceived = false;
         private bool waitingSignalEnabled = false;
         private bool AddByIdState = false;
+        private byte[] AddByIdDevice = null;
         private bool IsParametersSet = false;
         private byte InboundSet = 0;
         private int waitingTime = 0;
@@ -279,19 +280,13 @@ namespace ProComm
             }
             catch
             {
-                // Any failure during probing ends the walk. The same final step then runs on
-                // whatever ports remain, including ones not yet probed.
+                // A port that fails during probing is dropped like one that did not answer and the
+                // walk goes on, so only probed ports can become the working port and a further
+                // failure is caught by the next call.
+                this.portsList.Remove(this.portsList[index]);
                 if (this.portsList.Count > 0)
                 {
-                    var portName = this.portsList[0].ToString();
-                    if (this.serialPort.IsOpened())
-                        this.serialPort.Close();
-                    this.serialPort.PortName = portName;
-                    this.serialPort.Open();
-                    this.serialPort.OnDeviceDisconnected += SerialPort_Disconnected;
-                    this.serialPort.OnDeviceConnected += SerialPort_Connected;
-                    this.bottomBarLabel.Text = "Connected to " + portName + " USB DORVELIO";
-                    GetChipId();
+                    CheckBaseId(index > 0 ? index - 1 : 0);
                 }
                 else
                 {

@@ -176,9 +176,14 @@ namespace ProComm
                 // lost. Replies come in through BeginInvoke and can only run on the UI thread
                 // during the await.
                 IsCheckBaseId = false;
+                SerialPortCommunication probingPort = m_serialPort;
                 // The device must answer within these 100 ms, or the port counts as silent and is
                 // removed.
                 await Task.Delay(100);
+                // A click on the port box during the wait released this port and started its own
+                // probe, which now owns m_serialPort and the list, so this one ends here.
+                if (m_serialPort != probingPort)
+                    return;
                 m_serialPort.Close();
 
                 if (!IsCheckBaseId)
@@ -541,8 +546,9 @@ namespace ProComm
         {
             try
             {
-                // The newly connected port goes first in the list. Its name can then appear twice
-                // if the port was already listed.
+                // The newly connected port goes first in the list; an entry it already had is
+                // removed first, so the name appears once.
+                comboBoxItems.RemoveAll(name => name == portName);
                 comboBoxItems.Insert(0, portName);
                 portsBox.DataSource = null;
                 portsBox.DataSource = comboBoxItems;

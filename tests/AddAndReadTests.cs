@@ -97,6 +97,19 @@ namespace ProComm.Tests
                     Assert.True(stayedOpen);
                     Assert.Equal("Enter the 8 hex digits of the device ID.", message);
                     Assert.Equal(new[] { "01A00001" }, window.ListedIds);
+
+                    // A row chosen while another row's parameters still load starts no second load.
+                    EnterId(window, "01A00002");
+                    Assert.True(Ui.WaitUntil(() => window.ListedIds.Length == 2));
+                    gateway.Send("data 01A00002");
+                    Assert.True(gateway.WaitFor("01A00002 LOCKED"));
+                    Assert.True(window.Idle());
+                    Assert.True(Ui.WaitUntil(() => window.Get<Button>("deviceConfigurationBtn").Enabled));
+                    window.Grid.CurrentCell = window.Grid.Rows[1].Cells[0];
+                    window.Grid.CurrentCell = window.Grid.Rows[0].Cells[0];
+                    Assert.True(Ui.WaitUntil(() => window.Get<Button>("deviceConfigurationBtn").Enabled));
+                    Ui.Pump(1);
+                    Assert.Single(window.Panel("mPanelDeviceConfiguration").Controls.Find("combo1", false));
                 }
             });
         }

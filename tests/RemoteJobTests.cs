@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -47,7 +48,7 @@ namespace ProComm.Tests
 
                     Assert.True(Ui.WaitUntil(() => window.Get<Button>("inboundBtn").Enabled));
                     window.Control<ComboBox>("mPanelInbound", "boundeep0").SelectedIndex = 0;
-                    window.Control<TextBox>("mPanelInbound", "boundChannel0").Text = "01";
+                    window.Control<TextBox>("mPanelInbound", "boundChannel0").Text = "1";
                     window.Control<TextBox>("mPanelInbound", "boundBox0").Text = "FEDC0001";
                     window.Control<CheckBox>("mPanelInbound", "sendToDeviceCheck0").Checked = true;
                     mark = gateway.Lines.Length;
@@ -56,6 +57,20 @@ namespace ProComm.Tests
                     Assert.True(Since(gateway, mark, "01A00001 LOCKED"));
                     Assert.Contains("01A00001 LINK 0 FEDC0001 F60201 01", gateway.Lines.Skip(mark));
                     Assert.DoesNotContain(gateway.Lines.Skip(mark), l => l.Contains(" PARAM "));
+                    Assert.True(window.Idle());
+
+                    // A combo with no selection is left out, a decimal is read with either
+                    // separator, and the link rows of the earlier set are not written again.
+                    mode.SelectedIndex = -1;
+                    delay.Text = "1.5";
+                    window.Control<CheckBox>("mPanelDeviceConfiguration", "sendToDeviceCheck1").Checked = true;
+                    window.Control<CheckBox>("mPanelDeviceConfiguration", "sendToDeviceCheck2").Checked = true;
+                    mark = gateway.Lines.Length;
+                    window.Click("setDeviceBtn");
+                    Assert.True(Ui.WaitUntil(() => window.Status == "Set configuration is successful"));
+                    Assert.True(Since(gateway, mark, "01A00001 LOCKED"));
+                    Assert.Contains("01A00001 PARAM 2 = 3", gateway.Lines.Skip(mark));
+                    Assert.DoesNotContain(gateway.Lines.Skip(mark), l => l.Contains(" PARAM 1 ") || l.Contains(" LINK "));
                     Assert.True(window.Idle());
 
                     window.Control<TextBox>("mPanelInbound", "boundBox0").Text = "";
@@ -74,6 +89,37 @@ namespace ProComm.Tests
                     Assert.True(window.Get<Button>("refreshBtn").Enabled);
                 }
             });
+        }
+
+        [Fact]
+        public void SetDeviceWritesTwentyLinkRowsInBatchesOfTen()
+        {
+            string devices = Path.GetTempFileName();
+            File.WriteAllText(devices, "01A00001 07FF00000001 mains A5-38-08 20 12345678\n");
+            Ui.Run(() =>
+            {
+                using (var gateway = new Gateway("--devices " + devices))
+                using (var window = new MainWindow())
+                {
+                    Ui.WaitUntil(() => window.Connected);
+                    window.ChooseType("Switch actuator");
+                    Assert.True(window.Find(1));
+                    Assert.True(window.Idle());
+                    Assert.True(Ui.WaitUntil(() => window.Get<Button>("inboundBtn").Enabled && window.Panel("mPanelInbound").Controls["boundBox19"] != null));
+                    for (int i = 0; i < 20; i++)
+                    {
+                        window.Control<ComboBox>("mPanelInbound", "boundeep" + i).SelectedIndex = 0;
+                        window.Control<TextBox>("mPanelInbound", "boundBox" + i).Text = "FEDC00" + i.ToString("D2");
+                        window.Control<CheckBox>("mPanelInbound", "sendToDeviceCheck" + i).Checked = true;
+                    }
+                    int mark = gateway.Lines.Length;
+                    window.Click("setDeviceBtn");
+                    Assert.True(Ui.WaitUntil(() => window.Status == "Set link table is successful", 30));
+                    Assert.Equal(Enumerable.Range(0, 20).Select(i => "01A00001 LINK " + i + " FEDC00" + i.ToString("D2") + " F60201 00"),
+                        gateway.Lines.Skip(mark).Where(l => l.Contains(" LINK ")));
+                }
+            });
+            File.Delete(devices);
         }
 
         [Fact]
@@ -121,6 +167,11 @@ namespace ProComm.Tests
                     Assert.True(Since(gateway, mark, "01A00001 REMOTE LEARN"));
                     Assert.True(Ui.WaitUntil(() => window.Get<Label>("timeLabel").Text == "30" || window.Get<Label>("timeLabel").Text == "29", 1));
                     Assert.True(Since(gateway, mark, "01A00001 LOCKED"));
+
+                    // Clear during the countdown ends it without a failing tick.
+                    window.Click("clearBtn");
+                    Ui.Pump(2);
+                    Assert.False(window.Get<Timer>("remoteLearn_timer").Enabled);
                 }
             });
         }
