@@ -659,9 +659,9 @@ namespace ProComm
             // 
             // settingsBtn
             // 
-            resources.ApplyResources(this.settingsBtn, "c");
+            resources.ApplyResources(this.settingsBtn, "settingsBtn");
             this.settingsBtn.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.settingsBtn.Name = "c";
+            this.settingsBtn.Name = "settingsBtn";
             this.settingsBtn.UseSelectable = true;
             this.settingsBtn.Click += new System.EventHandler(this.SettingsBtn_Click);
             // 
