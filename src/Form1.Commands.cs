@@ -38,8 +38,7 @@ namespace ProComm
             if (metroGrid1.SelectedRows[0].Cells[0].Value == null)
                 return null;
 
-            string tmp = metroGrid1.SelectedRows[0].Cells[0].Value.ToString();
-            byte[] deviceId = ConvertStr.ToByteArray(tmp);
+            byte[] deviceId = ConvertStr.ToByteArray(metroGrid1.SelectedRows[0].Cells[0].Value.ToString());
 
             if (deviceId == null || deviceId.Length != 4)
                 return null;
@@ -141,8 +140,7 @@ namespace ProComm
         /// </summary>
         private void FindTimer_Tick(object sender, EventArgs e)
         {
-            bool flag = int.TryParse(timeLabel.Text, out int tmp);
-            if (flag == false)
+            if (!int.TryParse(timeLabel.Text, out int seconds))
             {
                 findTimer.Enabled = false;
                 statusArea_Label.Text = DEFAULT_STATUS_AREA;
@@ -153,9 +151,9 @@ namespace ProComm
             }
             else
             {
-                tmp--;
-                timeLabel.Text = tmp.ToString();
-                if (tmp < 0)
+                seconds--;
+                timeLabel.Text = seconds.ToString();
+                if (seconds < 0)
                 {
                     timeLabel.Text = "";
 
@@ -164,7 +162,7 @@ namespace ProComm
                     MovableWind(true);
                     statusArea_Label.Text = DEFAULT_STATUS_AREA;
                  
-                    if (!diviceIsFound)
+                    if (!deviceIsFound)
                     {
                         bool foundDevice = false;
 
@@ -214,7 +212,7 @@ namespace ProComm
         /// </summary>
         private int GetReceivedParameter(byte[] data)
         {
-            List<Set_Parameter_struct> parameters = new List<Set_Parameter_struct>();
+            List<Set_Parameter_struct> receivedParameters = new List<Set_Parameter_struct>();
 
             ushort id;
             byte length;
@@ -236,15 +234,13 @@ namespace ProComm
                 {
                     value |= (uint)(data[i++] << (8 * j));
                 }
-                Set_Parameter_struct tmp = new Set_Parameter_struct(id, length, value);
-
-                parameters.Add(tmp);
+                receivedParameters.Add(new Set_Parameter_struct(id, length, value));
 
                 count++;
             }
 
-            if (parameters != null && parameters.Count > 0)
-                RefrechParameters(parameters, mPanelDeviceConfiguration);
+            if (receivedParameters != null && receivedParameters.Count > 0)
+                RefreshParameters(receivedParameters, mPanelDeviceConfiguration);
 
             return count;
         }
@@ -255,7 +251,7 @@ namespace ProComm
         /// </summary>
         private byte GetReceivedInbound(byte[] data)
         {
-            List<Set_LinkTable_struct> entries = new List<Set_LinkTable_struct>();
+            List<Set_LinkTable_struct> receivedEntries = new List<Set_LinkTable_struct>();
 
             byte index;
             // These two buffers are reused for every entry. Each Set_LinkTable_struct must copy
@@ -281,14 +277,13 @@ namespace ProComm
 
                 channel = data[i++];
 
-                Set_LinkTable_struct tmp = new Set_LinkTable_struct(index, deviceId, eep, channel);
-                entries.Add(tmp);
+                receivedEntries.Add(new Set_LinkTable_struct(index, deviceId, eep, channel));
 
                 count++;
             }
 
-            if (entries != null && entries.Count > 0)
-                RefrechLinkTable(entries);
+            if (receivedEntries != null && receivedEntries.Count > 0)
+                RefreshLinkTable(receivedEntries);
 
             return count;
         }
@@ -341,8 +336,8 @@ namespace ProComm
             addDeviceBox.Enabled = false;
 
             CurrentProductId = null;
-            diviceIsAddedInLearn = false;
-            diviceIsFound = false;
+            deviceIsAddedInLearn = false;
+            deviceIsFound = false;
             unlockIsDone = false;
 
             metadataIsReceived = false;
@@ -376,7 +371,7 @@ namespace ProComm
         {
             try
             {
-                this.BeginInvoke(new System.Action((() => OpenSettings(true))));
+                this.BeginInvoke(new System.Action(() => OpenSettings(true)));
             }
             catch(Exception ex)
             {
@@ -416,8 +411,6 @@ namespace ProComm
                 LogHelper.StoreLog("Action button is pressed");
 
                 metroGrid1.Focus();
-                string tmp = "";
-                byte[] deviceId = new byte[4];
 
                 if (deviceTypeBox.SelectedIndex < 0)
                     return;
@@ -430,8 +423,7 @@ namespace ProComm
 
                 // Unlike GetSelectedId, a null cell throws here, and the catch below logs it. The
                 // parsed id length is not checked.
-                tmp = metroGrid1.SelectedRows[0].Cells[0].Value.ToString();
-                deviceId = ConvertStr.ToByteArray(tmp);
+                byte[] deviceId = ConvertStr.ToByteArray(metroGrid1.SelectedRows[0].Cells[0].Value.ToString());
 
                 ActionState = true;
                 // Mains-powered devices are unlocked right away. Other devices must first send
@@ -466,10 +458,10 @@ namespace ProComm
             // The inbound entry count is carried in mPanelInbound.TabIndex, and the cast to byte
             // keeps only its low 8 bits. A count below 1 skips straight to the failure and lock
             // path with no delay.
-            InboudsCount = (byte)mPanelInbound.TabIndex;
+            InboundsCount = (byte)mPanelInbound.TabIndex;
             InboundReceived = received;
 
-            if (InboudsCount < 1)
+            if (InboundsCount < 1)
             {
                 LockGetInbound(deviceId, 0, received);
                 return;
@@ -501,10 +493,10 @@ namespace ProComm
             // Asks for at most five entries per request, indexes received..received+4. With 12
             // entries and received = 5, 12 - 5 = 7 > 5, so it asks for 5..9. With received = 10 it
             // asks for 10..11.
-            if ((InboudsCount - InboundReceived) > 5)
-                Recom.GetLinkTable(deviceId, received, (byte)(received + 4), serialPort, 10);
+            if ((InboundsCount - InboundReceived) > MAX_GET_INBOUND)
+                Recom.GetLinkTable(deviceId, received, (byte)(received + MAX_GET_INBOUND - 1), serialPort, 10);
             else
-                Recom.GetLinkTable(deviceId, received, (byte)(InboudsCount - 1), serialPort, 10);
+                Recom.GetLinkTable(deviceId, received, (byte)(InboundsCount - 1), serialPort, 10);
                 
         }
         async private void LockGetInbound(byte[] deviceId, int time, byte received)
@@ -593,9 +585,9 @@ namespace ProComm
         private void StartUnlockFind(byte attempt)
         {
             statusArea_Label.Text = "Unlocking the device";
-            diviceIsFound = false;
+            deviceIsFound = false;
             findTimer.Enabled = true;
-            timeLabel.Text = 10.ToString();
+            timeLabel.Text = FIND_TIME_S.ToString();
             cancelTimer.Show();
             RecomEnabled(false);
             statusArea_Label.Focus();
@@ -612,7 +604,7 @@ namespace ProComm
         {
             await Task.Delay(time * ACTION_TIME_MS);
 
-            if (findTimer.Enabled && diviceIsFound == false)
+            if (findTimer.Enabled && deviceIsFound == false)
             {
                 Reman.Reman.Unlock(UnlockCode, serialPort);
             }
@@ -836,12 +828,12 @@ namespace ProComm
         }
         private void StartSetInbound(byte[] deviceId, List<Set_LinkTable_struct> alias, byte attempt, byte send)
         {
-            InboudsCount = (byte)mPanelInbound.TabIndex;
+            InboundsCount = (byte)mPanelInbound.TabIndex;
             InboundSet = send;
 
             // An empty alias list or no inbound entries goes straight to the lock path, so the
             // set-device sequence still finishes.
-            if (alias == null || alias.Count == 0 || InboudsCount < 1)
+            if (alias == null || alias.Count == 0 || InboundsCount < 1)
             {
                 LockSetInbound(deviceId, 0, send);
                 return;
@@ -926,26 +918,21 @@ namespace ProComm
         /// </summary>
         private List<Set_LinkTable_struct> GetEntryAlias(int start, int end)
         {
-            List<Set_LinkTable_struct> tmp = new List<Set_LinkTable_struct>();
+            List<Set_LinkTable_struct> alias = new List<Set_LinkTable_struct>();
 
             if (entries == null || entries.Count < end)
-                return tmp;
+                return alias;
 
-            byte index = 0;
             byte[] deviceId = new byte[4];
             // Only 3 of these 4 bytes are filled from Eep. The fourth stays zero.
             byte[] eep = new byte[4];
-            byte channel = 0;
             for (int i = start; i < end; i++)
             {
                 Array.Copy(entries[i].DeviceId, deviceId, 4);
                 Array.Copy(entries[i].Eep, eep, 3);
-                index = entries[i].Index;
-                channel = entries[i].Channel;
-                Set_LinkTable_struct e = new Set_LinkTable_struct(index, deviceId, eep, channel);
-                tmp.Add(e);
+                alias.Add(new Set_LinkTable_struct(entries[i].Index, deviceId, eep, entries[i].Channel));
             }
-            return tmp;
+            return alias;
         }
     }
 }

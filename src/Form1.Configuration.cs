@@ -21,27 +21,27 @@ namespace ProComm
         {
             List<Set_Parameter_struct> parameterList = new List<Set_Parameter_struct>();
 
-            foreach (Control Button in parent.Controls)
+            foreach (Control control in parent.Controls)
             {
                 // Clears the select-all box as well, so it does not stay checked after the row
                 // ticks are cleared.
-                if (Button.Name == "selectAllCheck")
+                if (control.Name == "selectAllCheck")
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
 
                 }
 
                 // Controls whose names start with "sendToDeviceCheck" mark the rows to send. The
                 // rest of the name is the row number, and every other control of that row is found
                 // by that same suffix.
-                if ((Button.Name.Length > 17) && (Button.Name.Substring(0, 17) == "sendToDeviceCheck") && (Button.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
+                if ((control.Name.Length > 17) && (control.Name.Substring(0, 17) == "sendToDeviceCheck") && (control.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Unchecked)
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Unchecked)
                         continue;
-                    (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
 
-                    string index_num = Button.Name.Substring(17, Button.Name.Length - 17);
+                    string index_num = control.Name.Substring(17, control.Name.Length - 17);
                     uint index = 0, value = 0;
 
                     byte Datatype = 1;
@@ -143,8 +143,7 @@ namespace ProComm
                         continue;
                     // The cast to ushort keeps only the low 16 bits of the index read from the
                     // label.
-                    Set_Parameter_struct ps = new Set_Parameter_struct((ushort)index, Datatype, value);
-                    parameterList.Add(ps);
+                    parameterList.Add(new Set_Parameter_struct((ushort)index, Datatype, value));
                 }
             }
             return parameterList;
@@ -211,22 +210,22 @@ namespace ProComm
             {
                 List<Set_LinkTable_struct> linkTable = new List<Set_LinkTable_struct>();
 
-                foreach (Control Button in mPanelInbound.Controls)
+                foreach (Control control in mPanelInbound.Controls)
                 {
-                    if (Button.Name.Equals("selectAllCheck", StringComparison.Ordinal))
+                    if (control.Name.Equals("selectAllCheck", StringComparison.Ordinal))
                     {
-                        if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                            (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                        if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                            (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                     }
 
-                    if ((Button.Name.Length > 17) && (Button.Name.Substring(0, 17) == "sendToDeviceCheck") && (Button.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
+                    if ((control.Name.Length > 17) && (control.Name.Substring(0, 17) == "sendToDeviceCheck") && (control.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
                     {
-                        if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Unchecked)
+                        if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Unchecked)
                             continue;
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
 
-                        string index_num = Button.Name.Substring(17, Button.Name.Length - 17);
-                        byte index = 0, deviceChanel = 0;
+                        string index_num = control.Name.Substring(17, control.Name.Length - 17);
+                        byte index = 0, deviceChannel = 0;
                         byte[] deviceId = new byte[4];
                         byte[] eep = new byte[3];
                         bool sendable = true;
@@ -279,15 +278,14 @@ namespace ProComm
                             else if ((ctrl.Name == "boundChannel" + index_num) && (ctrl.GetType() == typeof(MetroFramework.Controls.MetroTextBox)))
                             {
                                 if (ctrl.Text.Length < 1)
-                                    deviceChanel = 0;
+                                    deviceChannel = 0;
                                 else
-                                    deviceChanel = ConvertStr.ToByteArray(ctrl.Text.PadLeft(2, '0'))[0];
+                                    deviceChannel = ConvertStr.ToByteArray(ctrl.Text.PadLeft(2, '0'))[0];
                             }
                         }
                         if (!sendable)
                             continue;
-                        Set_LinkTable_struct entry = new Set_LinkTable_struct(index, deviceId, eep, deviceChanel);
-                        linkTable.Add(entry);
+                        linkTable.Add(new Set_LinkTable_struct(index, deviceId, eep, deviceChannel));
                     }
                 }
                 return linkTable;
@@ -299,7 +297,7 @@ namespace ProComm
             }
         }
 
-        private void RefrechLinkTable(List<Reman.Set_LinkTable_struct> entries)
+        private void RefreshLinkTable(List<Reman.Set_LinkTable_struct> entries)
         {
             try
             {
@@ -359,12 +357,12 @@ namespace ProComm
             }
             catch (Exception ex)
             {
-                LogHelper.StoreLogError(ex.Message, "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefrechLinkTable");
+                LogHelper.StoreLogError(ex.Message, "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefreshLinkTable");
                 throw ex;
             }
         }
 
-        private void RefrechParameters(List<Reman.Set_Parameter_struct> parameters, Panel parent)
+        private void RefreshParameters(List<Reman.Set_Parameter_struct> parameters, Panel parent)
         {
             String index = String.Empty;
             String enum_0 = String.Empty;
@@ -439,7 +437,7 @@ namespace ProComm
                             // only this one.
                             if ((minrange == maxrange) || (minvalue == maxvalue))
                             {
-                                LogHelper.StoreLog("The parametre " + ps.Index.ToString() + " has wrong scale or range", "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefrechParameters");
+                                LogHelper.StoreLog("The parametre " + ps.Index.ToString() + " has wrong scale or range", "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefreshParameters");
                                 break;
                             }
                             // This reverses the scaling in ParameterList, going from the raw
@@ -464,7 +462,7 @@ namespace ProComm
             }
             catch (Exception ex)
             {
-                LogHelper.StoreLogError(ex.Message, "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefrechParameters");
+                LogHelper.StoreLogError(ex.Message, "C:\\svn\\Dorvelio\\Pro-Comm\\trunk\\SourceCode\\WindowsFormsApp1\\Form1.cs", "RefreshParameters");
                 throw ex;
             }
         }
@@ -482,45 +480,45 @@ namespace ProComm
                 return;
             // All send and select-all ticks in the three panels are cleared before reading back,
             // so values that arrive cannot be sent again by leftover ticks.
-            foreach (Control Button in mPanelDeviceConfiguration.Controls)
+            foreach (Control control in mPanelDeviceConfiguration.Controls)
             {
-                if ((Button.Name.Length > 17) && (Button.Name.Substring(0, 17) == "sendToDeviceCheck") && (Button.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
+                if ((control.Name.Length > 17) && (control.Name.Substring(0, 17) == "sendToDeviceCheck") && (control.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
-                else if ((Button.Name == "selectAllCheck") || (Button.Name == "selectAll"))
+                else if ((control.Name == "selectAllCheck") || (control.Name == "selectAll"))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
             }
 
-            foreach (Control Button in mPanelInbound.Controls)
+            foreach (Control control in mPanelInbound.Controls)
             {
-                if ((Button.Name.Length > 17) && (Button.Name.Substring(0, 17) == "sendToDeviceCheck") && (Button.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
+                if ((control.Name.Length > 17) && (control.Name.Substring(0, 17) == "sendToDeviceCheck") && (control.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
-                else if ((Button.Name == "selectAllCheck") || (Button.Name == "selectAll"))
+                else if ((control.Name == "selectAllCheck") || (control.Name == "selectAll"))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
             }
 
-            foreach (Control Button in mPanelOutbound.Controls)
+            foreach (Control control in mPanelOutbound.Controls)
             {
-                if ((Button.Name.Length > 17) && (Button.Name.Substring(0, 17) == "sendToDeviceCheck") && (Button.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
+                if ((control.Name.Length > 17) && (control.Name.Substring(0, 17) == "sendToDeviceCheck") && (control.GetType() == typeof(MetroFramework.Controls.MetroCheckBox)))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
-                else if ((Button.Name == "selectAllCheck") || (Button.Name == "selectAll"))
+                else if ((control.Name == "selectAllCheck") || (control.Name == "selectAll"))
                 {
-                    if ((Button as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
-                        (Button as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
+                    if ((control as MetroFramework.Controls.MetroCheckBox).CheckState == CheckState.Checked)
+                        (control as MetroFramework.Controls.MetroCheckBox).CheckState = CheckState.Unchecked;
                 }
             }
 

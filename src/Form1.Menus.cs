@@ -36,8 +36,7 @@ namespace ProComm
                 {
                     if (ctrl.Name == "boundBox" + i)
                     {
-                        if (ctrl.Name.Equals("boundBox" + i, StringComparison.Ordinal))
-                            entry.DeviceId = ctrl.Text;
+                        entry.DeviceId = ctrl.Text;
                     }
 
                     if (ctrl.Name == "boundChannel" + i)
@@ -86,16 +85,16 @@ namespace ProComm
                     export_Struct.Inbound = GetInboundEntry();
                 else
                     export_Struct.Inbound = null;
-                XmlSerializer x = new XmlSerializer(export_Struct.GetType());
-                string erverProgram = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                string path = Path.Combine(erverProgram, "ProComm");
+                XmlSerializer serializer = new XmlSerializer(export_Struct.GetType());
+                string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+                string path = Path.Combine(appData, "ProComm");
                 // The ProComm folder under ApplicationData has to exist already, because
                 // StreamWriter does not create directories.
                 string fileName = Path.Combine(path, "export.xml");
                 // This writer is closed explicitly rather than disposed by a using block. The temp
                 // file has to be complete on disk before it is read back further down.
                 StreamWriter writer = new StreamWriter(fileName);
-                x.Serialize(writer, export_Struct);
+                serializer.Serialize(writer, export_Struct);
                 writer.Close();
 
                 SaveFileDialog saveFileDialog1 = new SaveFileDialog();
@@ -333,10 +332,10 @@ namespace ProComm
 
                 // The countdown starts at 60. AddByLearnTimer_Tick reads it back from this label
                 // and counts it down, so the label holds the only copy of the remaining time.
-                timeLabel.Text = 60.ToString();
+                timeLabel.Text = ADD_TIME_S.ToString();
                 cancelTimer.Show();
                 addByLearnTimer.Enabled = true;
-                diviceIsAddedInLearn = false;
+                deviceIsAddedInLearn = false;
                 RecomEnabled(false);
             }
             catch (Exception ex)
@@ -367,7 +366,7 @@ namespace ProComm
                 cancelTimer.Hide();
                 addByLearnTimer.Enabled = false;
                 MovableWind(true);
-                if (!diviceIsAddedInLearn)
+                if (!deviceIsAddedInLearn)
                 {
                     bool tryAgain = false;
                     // "Try again" is only offered when the grid already has at least one device.
@@ -539,9 +538,9 @@ namespace ProComm
             return null;
         }
 
-        private static void UncheckAllSend(Panel mPanelDeviceConfiguration)
+        private static void UncheckAllSend(Panel parent)
         {
-            foreach (Control ctrl in mPanelDeviceConfiguration.Controls)
+            foreach (Control ctrl in parent.Controls)
             {
                 // This matches names that start with "sendToDeviceCheck" and carry an index
                 // suffix. The name must be longer than 17 characters, so the bare prefix on its
@@ -566,9 +565,9 @@ namespace ProComm
             string index = parameter.Index.ToString();
             // Each parameter takes a 90-pixel-tall band. For example, row i=2 starts at y = 60 +
             // 180 = 240.
-            CreateLabel("index" + index, 10, (60 + (i * 90)), 80, 20, "Parameter : " + parameter.Index.ToString(), mPanel, i);
-            CreateLabel("description" + index, 95, (60 + (i * 90)), 200, 20, " - " + API.Common.ConvertStr.ToLowerCase(parameter.Description).Replace("_", " ").Trim(), mPanel, i);
-            CreateCheck("sendToDeviceCheck" + index, mPanel.Size.Width - 100, 80 + (i * 90), 100, 10, "Send to device", mPanel, true, false, i);
+            CreateLabel("index" + index, 10, (60 + (i * STEP)), 80, 20, "Parameter : " + parameter.Index.ToString(), mPanel, i);
+            CreateLabel("description" + index, 95, (60 + (i * STEP)), 200, 20, " - " + API.Common.ConvertStr.ToLowerCase(parameter.Description).Replace("_", " ").Trim(), mPanel, i);
+            CreateCheck("sendToDeviceCheck" + index, mPanel.Size.Width - 100, 80 + (i * STEP), 100, 10, "Send to device", mPanel, true, false, i);
             if (parameter.Enum.HasEnum)
             {
                 // An enum with exactly two values is shown as two check boxes side by side, 120 px
@@ -578,17 +577,17 @@ namespace ProComm
                     for (int j = 0; j < parameter.Enum.Count; j++)
                     {
                         if (parameter.Enum.DefaultValue == j)
-                            CreateCheck("enumValue" + index + j.ToString(), 10 + (120 * j), 100 + (i * 90), 100, 20, parameter.Enum.EnumList[j].EnumValue.Description, mPanel, false, true, i);
+                            CreateCheck("enumValue" + index + j.ToString(), 10 + (120 * j), 100 + (i * STEP), 100, 20, parameter.Enum.EnumList[j].EnumValue.Description, mPanel, false, true, i);
                         else
-                            CreateCheck("enumValue" + index + j.ToString(), 10 + (120 * j), 100 + (i * 90), 100, 20, parameter.Enum.EnumList[j].EnumValue.Description, mPanel, false, false, i);
+                            CreateCheck("enumValue" + index + j.ToString(), 10 + (120 * j), 100 + (i * STEP), 100, 20, parameter.Enum.EnumList[j].EnumValue.Description, mPanel, false, false, i);
                     }
                 }
                 else
                 {
                     // The default index is kept in a label placed off-panel at x=-100, so it is
                     // stored but not visible.
-                    CreateLabel("comboDefault" + index, -100, 80 + (i * 90), 100, 20, parameter.Enum.DefaultValue.ToString(), mPanel, i);
-                    CreateCombo("combo" + index, 10, 95 + (i * 90), 120, 20, mPanel, i);
+                    CreateLabel("comboDefault" + index, -100, 80 + (i * STEP), 100, 20, parameter.Enum.DefaultValue.ToString(), mPanel, i);
+                    CreateCombo("combo" + index, 10, 95 + (i * STEP), 120, 20, mPanel, i);
                     for (int j = 0; j < parameter.Enum.Count; j++)
                     {
                         AddToCombo("combo" + index, parameter.Enum.EnumList[j].EnumValue.Description, mPanel);
@@ -607,48 +606,46 @@ namespace ProComm
                 int minRange = parameter.Scaled.Range.Min;
                 int maxRange = parameter.Scaled.Range.Max;
 
-                CreateLabel("MinLabel" + index, 10, 85 + (i * 90), 20, 20, "Min: ", mPanel, i);
-                CreateLabel("MinValue" + index, 48, 85 + (i * 90), 50, 20, minScale.ToString(), mPanel, i);
-                CreateLabel("MaxLabel" + index, 120, 85 + (i * 90), 20, 20, "Max: ", mPanel, i);
-                CreateLabel("MaxValue" + index, 158, 85 + (i * 90), 50, 20, maxScale.ToString(), mPanel, i);
+                CreateLabel("MinLabel" + index, 10, 85 + (i * STEP), 20, 20, "Min: ", mPanel, i);
+                CreateLabel("MinValue" + index, 48, 85 + (i * STEP), 50, 20, minScale.ToString(), mPanel, i);
+                CreateLabel("MaxLabel" + index, 120, 85 + (i * STEP), 20, 20, "Max: ", mPanel, i);
+                CreateLabel("MaxValue" + index, 158, 85 + (i * STEP), 50, 20, maxScale.ToString(), mPanel, i);
 
-                CreateTextBox("scaleBox" + index, 10, 110 + (i * 90), 100, 28, parameter.Scaled.Default_Value.ToString(), size, mPanel, i);
-                CreateLabel("UnitLabel" + index, 110, 115 + (i * 90), 50, 20, parameter.Scaled.Unit, mPanel, i);
+                CreateTextBox("scaleBox" + index, 10, 110 + (i * STEP), 100, 28, parameter.Scaled.Default_Value.ToString(), size, mPanel, i);
+                CreateLabel("UnitLabel" + index, 110, 115 + (i * STEP), 50, 20, parameter.Scaled.Unit, mPanel, i);
                 // Min and max range are kept in labels off-panel at x=-100 and x=-200. The scale
                 // min and max shown above are the visible values.
-                CreateLabel("MinRange" + index, -100, 85 + (i * 90), 50, 20, minRange.ToString(), mPanel, i);
-                CreateLabel("MaxRange" + index, -200, 85 + (i * 90), 50, 20, maxRange.ToString(), mPanel, i);
+                CreateLabel("MinRange" + index, -100, 85 + (i * STEP), 50, 20, minRange.ToString(), mPanel, i);
+                CreateLabel("MaxRange" + index, -200, 85 + (i * STEP), 50, 20, maxRange.ToString(), mPanel, i);
             }
 
-            CreateLine("line" + index, 0, 145 + (i * 90), mPanel.Size.Width, 3, mPanel);
+            CreateLine("line" + index, 0, 145 + (i * STEP), mPanel.Size.Width, 3, mPanel);
         }
 
         private static void CreateLinkTableEntry(int i, Panel mPanel, List<DeviceStuct> devices, int index)
         {
-            int sumi = 50;
-            // Link-table rows are 50 px apart. WAITING_SIGNAL_TIME_S is used here as a pixel
-            // height and width.
-            CreateLabel("index" + i.ToString(), 10, 70 + (sumi * i), 20, WAITING_SIGNAL_TIME_S, i.ToString(), mPanel, i);
+            // Link-table rows are 50 px apart.
+            int rowSpacing = 50;
+            CreateLabel("index" + i.ToString(), 10, 70 + (rowSpacing * i), 20, 30, i.ToString(), mPanel, i);
             // The device ID box is limited to 8 characters.
-            CreateTextBox("boundBox" + i.ToString(), 40, 60 + (sumi * i), 90, WAITING_SIGNAL_TIME_S, "", 8, mPanel, i);
+            CreateTextBox("boundBox" + i.ToString(), 40, 60 + (rowSpacing * i), 90, 30, "", 8, mPanel, i);
             if (devices[index].RxEEPs.Count == 0)
-                CreateCombo("boundeep" + i.ToString(), 135, 60 + (sumi * i), 205, WAITING_SIGNAL_TIME_S, mPanel, i, false);
+                CreateCombo("boundeep" + i.ToString(), 135, 60 + (rowSpacing * i), 205, 30, mPanel, i, false);
             else
             {
-                CreateCombo("boundeep" + i.ToString(), 135, 60 + (sumi * i), 205, WAITING_SIGNAL_TIME_S, mPanel, i);
+                CreateCombo("boundeep" + i.ToString(), 135, 60 + (rowSpacing * i), 205, 30, mPanel, i);
                 for (int j = 0; j < devices[index].RxEEPs.Count; j++)
                 {
                     StringBuilder eep = new StringBuilder();
                     // The EEP text is formatted as RORG-FUNC-TYPE in two-digit hex, eight
                     // characters in all. GetInboundEntry reads back exactly this prefix.
                     eep.AppendFormat("{0:X2}-{1:X2}-{2:X2}", devices[index].RxEEPs[j].Rorg, devices[index].RxEEPs[j].Func, devices[index].RxEEPs[j].Type);
-                    string s = devices[index].RxEEPs[j].Description;
-                    AddToCombo("boundeep" + i.ToString(), eep.ToString() + "  " + s, mPanel);
+                    AddToCombo("boundeep" + i.ToString(), eep.ToString() + "  " + devices[index].RxEEPs[j].Description, mPanel);
                 }
             }
 
-            CreateTextBox("boundChannel" + i.ToString(), 345, 60 + (sumi * i), WAITING_SIGNAL_TIME_S, WAITING_SIGNAL_TIME_S, "00", 2, mPanel, i);
-            CreateCheck("sendToDeviceCheck" + i.ToString(), 400, 70 + (sumi * i), 60, 20, "Send", mPanel, false, false, i);
+            CreateTextBox("boundChannel" + i.ToString(), 345, 60 + (rowSpacing * i), 30, 30, "00", 2, mPanel, i);
+            CreateCheck("sendToDeviceCheck" + i.ToString(), 400, 70 + (rowSpacing * i), 60, 20, "Send", mPanel, false, false, i);
         }
 
         private static void StartLinkTable(int size, Panel mPanel)
@@ -656,10 +653,10 @@ namespace ProComm
             mPanel.Controls.Clear();
             // The panel's TabIndex holds the number of rows, which GetInboundEntry reads later.
             mPanel.TabIndex = size;
-            CreateLabel("TextIndex", 2, WAITING_SIGNAL_TIME_S, 45, 20, "Index", mPanel, 0);
-            CreateLabel("TextID", 55, WAITING_SIGNAL_TIME_S, 75, 20, "Device ID", mPanel, 0);
-            CreateLabel("TextEep", 220, WAITING_SIGNAL_TIME_S, 40, 20, "EEP", mPanel, 0);
-            CreateLabel("TextChannel", 335, WAITING_SIGNAL_TIME_S, 60, 20, "Channel", mPanel, 0);
+            CreateLabel("TextIndex", 2, 30, 45, 20, "Index", mPanel, 0);
+            CreateLabel("TextID", 55, 30, 75, 20, "Device ID", mPanel, 0);
+            CreateLabel("TextEep", 220, 30, 40, 20, "EEP", mPanel, 0);
+            CreateLabel("TextChannel", 335, 30, 60, 20, "Channel", mPanel, 0);
             CreateCheck("selectAllCheck", 400, 10, 70, 20, "Select all", mPanel, false, false, 0);
         }
 
@@ -802,7 +799,7 @@ namespace ProComm
         {
             // The control is added to the panel by setting Parent, so the local reference does not
             // need to be kept. Later lookups find it by Name in parent.Controls.
-            MetroFramework.Controls.MetroLabel textId = new MetroFramework.Controls.MetroLabel
+            MetroFramework.Controls.MetroLabel label = new MetroFramework.Controls.MetroLabel
             {
                 AutoSize = true,
                 Location = new System.Drawing.Point(pointX, pointY),
@@ -815,7 +812,7 @@ namespace ProComm
                 TabIndex = index
             };
             if (bold)
-                textId.FontWeight = MetroFramework.MetroLabelWeight.Bold;
+                label.FontWeight = MetroFramework.MetroLabelWeight.Bold;
         }
 
         private static void CreateCheck(string checkName, int pointX, int pointY, int sizeW, int sizeH, string text, Panel parent, bool anchor, bool isChecked, int index)

@@ -16,7 +16,7 @@ namespace ProComm
 {
     public partial class Form1 : MetroFramework.Forms.MetroForm
     {
-        #region Private Funciton
+        #region Private Function
 
         /// <summary>
         /// Shared CheckedChanged handler; what it does depends on the parent panel name and the
@@ -62,24 +62,24 @@ namespace ProComm
                                                 (mControl as MetroCheckBox).CheckState = CheckState.Unchecked;
                                             else if (mCheckbox.CheckState == CheckState.Unchecked)
                                                 (mControl as MetroCheckBox).CheckState = CheckState.Checked;
-                                            foreach (Control mControl_2 in mCheckbox.Parent.Controls)
+                                            foreach (Control sendControl in mCheckbox.Parent.Controls)
                                             {
-                                                if (mControl_2.Name.Length > 17 && mControl_2 != mControl)
-                                                    if (mControl_2.Name.Substring(0, 17) == "sendToDeviceCheck" &&
-                                                        mControl_2.GetType() == typeof(MetroCheckBox))
+                                                if (sendControl.Name.Length > 17 && sendControl != mControl)
+                                                    if (sendControl.Name.Substring(0, 17) == "sendToDeviceCheck" &&
+                                                        sendControl.GetType() == typeof(MetroCheckBox))
                                                     {
-                                                        string name_1 = mControl_2.Name.Substring(17, mControl_2.Name.Length - 17);
+                                                        string sendRow = sendControl.Name.Substring(17, sendControl.Name.Length - 17);
                                                         // Removes the "enumValue" prefix and the trailing
                                                         // digit, leaving the row key that follows
                                                         // "sendToDeviceCheck" in the row's send checkbox
                                                         // name.
-                                                        string name_2 = mControl.Name.Substring(9, mControl.Name.Length - 10);
-                                                        if (name_1 == name_2)
+                                                        string choiceRow = mControl.Name.Substring(9, mControl.Name.Length - 10);
+                                                        if (sendRow == choiceRow)
                                                         {
                                                             // Changing a choice marks the row to be sent; an
                                                             // already checked send box is left alone.
-                                                            if ((mControl_2 as MetroCheckBox).CheckState == CheckState.Unchecked)
-                                                                (mControl_2 as MetroCheckBox).CheckState = CheckState.Checked;
+                                                            if ((sendControl as MetroCheckBox).CheckState == CheckState.Unchecked)
+                                                                (sendControl as MetroCheckBox).CheckState = CheckState.Checked;
                                                             break;
                                                         }
                                                     }
@@ -125,12 +125,12 @@ namespace ProComm
             };
         }
 
-        private static void CreateTextBox(string BoxName, int pointX, int pointY, int sizeW, int sizeH, string boxText, int maxLength, Panel parent, int index, bool tall = false)
+        private static void CreateTextBox(string boxName, int pointX, int pointY, int sizeW, int sizeH, string boxText, int maxLength, Panel parent, int index, bool tall = false)
         {
             MetroTextBox box = new MetroTextBox
             {
                 Location = new System.Drawing.Point(pointX, pointY),
-                Name = BoxName,
+                Name = boxName,
                 Size = new System.Drawing.Size(sizeW, sizeH),
                 Parent = parent,
                 Lines = new string[] { boxText },
@@ -236,8 +236,8 @@ namespace ProComm
                 int min = 0;
                 int max = 0;
                 
-                MetroLabel minTextBox = null;
-                MetroLabel maxTextBox = null;
+                MetroLabel minLabel = null;
+                MetroLabel maxLabel = null;
                 if (box.Name.Length > 8 && box.Name.Substring(0, 8) == "scaleBox")
                     line = box.Name.Substring(8, box.Name.Length - 8);
                 else return;
@@ -253,53 +253,45 @@ namespace ProComm
                         // Convert.ToInt32 throws on non-numeric text; the empty catch below leaves
                         // the colours as they were in that case.
                         min = Convert.ToInt32(c.Text);
-                        minTextBox = c as MetroLabel;
+                        minLabel = c as MetroLabel;
                     }
                     else if (c.Name == ("MaxValue" + line) && c.GetType() == typeof(MetroLabel))
                     {
                         max = Convert.ToInt32(c.Text);
-                        maxTextBox = c as MetroLabel;
+                        maxLabel = c as MetroLabel;
                     }
                 }
                 if (box.Text == null || box.Text == "" || box.Text == "-")
                 {
                     box.BackColor = Color.LightPink;
-                    if (minTextBox != null)
-                        minTextBox.ForeColor = Color.Red;
-                    if (maxTextBox != null)
-                        maxTextBox.ForeColor = Color.Black;
-                }
-                if (box.Text == null || box.Text == "" || box.Text == "-")
-                {
-                    box.BackColor = Color.LightPink;
-                    if(minTextBox != null)
-                        minTextBox.ForeColor = Color.Red;
-                    if (maxTextBox != null)
-                        maxTextBox.ForeColor = Color.Black;
+                    if(minLabel != null)
+                        minLabel.ForeColor = Color.Red;
+                    if (maxLabel != null)
+                        maxLabel.ForeColor = Color.Black;
                 }
                 else if (Convert.ToInt32(box.Text) > max)
                 {
                     box.BackColor = Color.LightPink;
-                    if (minTextBox != null)
-                        minTextBox.ForeColor = Color.Black;
-                    if (maxTextBox != null)
-                        maxTextBox.ForeColor = Color.Red;
+                    if (minLabel != null)
+                        minLabel.ForeColor = Color.Black;
+                    if (maxLabel != null)
+                        maxLabel.ForeColor = Color.Red;
                 }
                 else if (Convert.ToInt32(box.Text) < min)
                 {
                     box.BackColor = Color.LightPink;
-                    if (minTextBox != null)
-                        minTextBox.ForeColor = Color.Red;
-                    if (maxTextBox != null)
-                        maxTextBox.ForeColor = Color.Black;
+                    if (minLabel != null)
+                        minLabel.ForeColor = Color.Red;
+                    if (maxLabel != null)
+                        maxLabel.ForeColor = Color.Black;
                 }
                 else
                 {
                     box.BackColor = Color.White;
-                    if (minTextBox != null)
-                        minTextBox.ForeColor = Color.Black;
-                    if (maxTextBox != null)
-                        maxTextBox.ForeColor = Color.Black;
+                    if (minLabel != null)
+                        minLabel.ForeColor = Color.Black;
+                    if (maxLabel != null)
+                        maxLabel.ForeColor = Color.Black;
                 }
             }
             catch (Exception)
@@ -706,8 +698,8 @@ namespace ProComm
                 RecomEnabled(true);
                 WaitingSignalOff();
                 // The using block disposes the dialog once ShowDialog returns.
-                using(WaitingSignal wind = new WaitingSignal())
-                    wind.ShowDialog();
+                using(WaitingSignal window = new WaitingSignal())
+                    window.ShowDialog();
                 statusArea_Label.Text = "Waiting for signal expired";
                 await Task.Delay(500);
                 statusArea_Label.Text = DEFAULT_STATUS_AREA;

@@ -12,7 +12,6 @@ using ProComm.LOG2;
 using MetroFramework;
 using System.Security.Cryptography;
 using System.Reflection;
-using static ProComm.Form1;
 using System.Runtime.Remoting.Messaging;
 
 namespace ProComm
@@ -64,7 +63,7 @@ namespace ProComm
 
                 // The selected grid ID; it may be null, and each branch checks for that before
                 // comparing it against the sender.
-                byte[] bytes = GetSelectedId();
+                byte[] selectedId = GetSelectedId();
                 // Upper-case hex without separators, e.g. bytes 01 A2 0B FF give "01A20BFF"; it
                 // must match column 0 and DeviceIdList entries character for character.
                 string deviceId = string.Format("{0:X2}{1:X2}{2:X2}{3:X2}", telegramHAL.DeviceId[0], telegramHAL.DeviceId[1], telegramHAL.DeviceId[2], telegramHAL.DeviceId[3]);
@@ -105,14 +104,14 @@ namespace ProComm
                     {
                         case Data_Type.RemanSignal:
                             {
-                                if (bytes == null) return;
+                                if (selectedId == null) return;
                                 // 0x09 in the first data byte of a signal telegram from the
                                 // selected device starts the unlock, but only while the waiting
                                 // window timer is still running.
-                                if (telegramHAL.Data[0] == 0x09 && waitingSignalTimer.Enabled == true && bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (telegramHAL.Data[0] == OPEN_REMAN && waitingSignalTimer.Enabled == true && selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     WaitingSignalOff();
-                                    StartUnlockAction(bytes, 3);
+                                    StartUnlockAction(selectedId, 3);
                                 }
                                 break;
                             }
@@ -120,13 +119,13 @@ namespace ProComm
                             {
                                 // With no selection there is nothing to act on, so the responder
                                 // is locked again.
-                                if (bytes == null)
+                                if (selectedId == null)
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                                     return;
                                 }
-                                else if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                else if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
@@ -151,10 +150,10 @@ namespace ProComm
                                         ActionState = false;
                                         metroGrid1.Enabled = true;
 
-                                        Reman.Reman.Action(bytes, serialPort);
+                                        Reman.Reman.Action(selectedId, serialPort);
                                         // Lock is given the delay and status text; the device is
                                         // re-locked after the action command is queued.
-                                        Lock(500, bytes, "Action is sent");
+                                        Lock(500, selectedId, "Action is sent");
                                     }
                                 }
                                 break;
@@ -178,13 +177,13 @@ namespace ProComm
                     {
                         case Data_Type.GET_PRODUCT_ID_RESPONSE:
                             {
-                                if (bytes == null)
+                                if (selectedId == null)
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                                     return;
                                 }
-                                else if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                else if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
@@ -209,7 +208,7 @@ namespace ProComm
                                         Recom.SetRemoteLearn(telegramHAL.DeviceId, serialPort, 10);
                                         timeLabel.Text = WAITING_SIGNAL_TIME_S.ToString();
                                         remoteLearn_timer.Enabled = true;
-                                        Lock(500, bytes, "Remote Learn is sent");
+                                        Lock(500, selectedId, "Remote Learn is sent");
                                     }
                                 }
                                 break;
@@ -231,23 +230,23 @@ namespace ProComm
                     {
                         case Data_Type.RemanSignal:
                             {
-                                if (bytes == null) return;
-                                if (telegramHAL.Data[0] == 0x09 && waitingSignalTimer.Enabled == true && bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (telegramHAL.Data[0] == OPEN_REMAN && waitingSignalTimer.Enabled == true && selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     WaitingSignalOff();
-                                    StartUnlockSetDevice(bytes, 3);
+                                    StartUnlockSetDevice(selectedId, 3);
                                 }
                                 break;
                             }
                         case Data_Type.GET_PRODUCT_ID_RESPONSE:
                             {
-                                if (bytes == null)
+                                if (selectedId == null)
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                                     return;
                                 }
-                                else if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                else if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
@@ -273,7 +272,7 @@ namespace ProComm
                                         // acknowledge then advances to the next stage.
                                         if (parameters != null && parameters.Count > 0)
                                         {
-                                            StartSetParameter(bytes, 3);
+                                            StartSetParameter(selectedId, 3);
                                         } 
                                         else
                                         {
@@ -288,22 +287,21 @@ namespace ProComm
                                                 // Link entries are sent in batches of at most 10;
                                                 // e.g. 7 entries go in one call, 25 go as 10 now and
                                                 // the rest on later acknowledges.
-                                                if (entries.Count < 10)
-                                                    StartSetInbound(bytes, entries, 3, (byte)entries.Count);
+                                                if (entries.Count < MAX_SET_INBOUND)
+                                                    StartSetInbound(selectedId, entries, 3, (byte)entries.Count);
                                                 else
                                                 {
-                                                    List<Set_LinkTable_struct> entries_10 = GetEntryAlias(0, 10);
-                                                    // The last argument appears to be the running end
-                                                    // index, which is why the first full batch passes
-                                                    // 10.
-                                                    StartSetInbound(bytes, entries_10, 3, (byte)10);
+                                                    List<Set_LinkTable_struct> batch = GetEntryAlias(0, MAX_SET_INBOUND);
+                                                    // The last argument is the running end index, so
+                                                    // the first full batch passes MAX_SET_INBOUND.
+                                                    StartSetInbound(selectedId, batch, 3, MAX_SET_INBOUND);
                                                 }
                                                 return;
                                             }
                                             else
                                             {
                                                 IsSetDevice = false;
-                                                Lock(500, bytes, "Set configuration failed");
+                                                Lock(500, selectedId, "Set configuration failed");
                                             }
                                         }
                                     }
@@ -312,8 +310,8 @@ namespace ProComm
                             }
                         case Data_Type.REMOTE_COMMISSIONING_ACKNOWLEDGE:
                             {
-                                if (bytes == null) return;
-                                if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                     break;
 
                                 // The first acknowledge after parameters moves on to the link
@@ -325,16 +323,16 @@ namespace ProComm
                                     if (entries == null || entries.Count == 0)
                                     {
                                         IsSetDevice = false;
-                                        Lock(500, bytes, "Set configuration is successful");
+                                        Lock(500, selectedId, "Set configuration is successful");
                                         break;
                                     }
 
-                                    if (entries.Count < 10)
-                                        StartSetInbound(bytes, entries, 3, (byte)entries.Count);
+                                    if (entries.Count < MAX_SET_INBOUND)
+                                        StartSetInbound(selectedId, entries, 3, (byte)entries.Count);
                                     else
                                     {
-                                        List<Set_LinkTable_struct> entries_10 = GetEntryAlias(0, 10);
-                                        StartSetInbound(bytes, entries_10, 3, (byte)10);
+                                        List<Set_LinkTable_struct> batch = GetEntryAlias(0, MAX_SET_INBOUND);
+                                        StartSetInbound(selectedId, batch, 3, MAX_SET_INBOUND);
                                     }
                                 }
                                 else
@@ -344,7 +342,7 @@ namespace ProComm
                                     if (entries == null || InboundSet == entries.Count)
                                     {
                                         IsSetDevice = false;
-                                        Lock(500, bytes, "Set link table is successful");
+                                        Lock(500, selectedId, "Set link table is successful");
                                         InboundSet = 0;       
                                         break;
                                     }
@@ -352,17 +350,17 @@ namespace ProComm
                                     // Example with 25 entries: after 20 are set, 5 remain, so the
                                     // final call covers the range from 20 up to 25 and passes 25
                                     // as the end index.
-                                    if (entries.Count - InboundSet < 10)
+                                    if (entries.Count - InboundSet < MAX_SET_INBOUND)
                                     {
-                                        List<Set_LinkTable_struct> entries_Last = GetEntryAlias(InboundSet, entries.Count);
-                                        StartSetInbound(bytes, entries_Last, 3, (byte)entries.Count);
+                                        List<Set_LinkTable_struct> lastBatch = GetEntryAlias(InboundSet, entries.Count);
+                                        StartSetInbound(selectedId, lastBatch, 3, (byte)entries.Count);
                                     } else
                                     {
-                                        List<Set_LinkTable_struct> entries_10 = GetEntryAlias(InboundSet, InboundSet + 10);
+                                        List<Set_LinkTable_struct> batch = GetEntryAlias(InboundSet, InboundSet + MAX_SET_INBOUND);
                                         // A full middle batch ends at InboundSet + 10, e.g. 10
                                         // becomes 20; the cast to byte wraps once this goes past
                                         // 255.
-                                        StartSetInbound(bytes, entries_10, 3, (byte)(10 + InboundSet));
+                                        StartSetInbound(selectedId, batch, 3, (byte)(InboundSet + MAX_SET_INBOUND));
                                     }
                                 }
                                 break;
@@ -385,23 +383,23 @@ namespace ProComm
                     {
                         case Data_Type.RemanSignal:
                             {
-                                if (bytes == null) return;
-                                if (telegramHAL.Data[0] == 0x09 && waitingSignalTimer.Enabled == true && bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (telegramHAL.Data[0] == OPEN_REMAN && waitingSignalTimer.Enabled == true && selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     WaitingSignalOff();
-                                    StartUnlockGetDevice(bytes, 3);
+                                    StartUnlockGetDevice(selectedId, 3);
                                 }
                                 break;
                             }
                         case Data_Type.GET_PRODUCT_ID_RESPONSE:
                             {
-                                if (bytes == null)
+                                if (selectedId == null)
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                                     return;
                                 }
-                                else if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                else if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                         Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
@@ -421,15 +419,15 @@ namespace ProComm
 
                                         // A successful unlock in get mode starts reading
                                         // parameters from index 0.
-                                        StartGetParameter(bytes, 3, 0);
+                                        StartGetParameter(selectedId, 3, 0);
                                     }
                                 }
                                 break;
                             }
                         case Data_Type.GET_DEVICE_CONFIGURATION_RESPONSE:
                             {
-                                if (bytes == null) return;
-                                if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                     break;
                                 
                                 // A response that yields zero parameters is ignored and no next
@@ -444,22 +442,22 @@ namespace ProComm
                                 // offset.
                                 if (ParameterReceived < ParametersCount)
                                 {
-                                    StartGetParameter(bytes, 3, ParameterReceived);
+                                    StartGetParameter(selectedId, 3, ParameterReceived);
                                     break;
                                 } 
                                 else if (!Devices[deviceTypeBox.SelectedIndex].IsMainsPowered)
                                 {
                                     IsGetDevice = false;
-                                    Lock(500, bytes, "Get configuration is successful");
+                                    Lock(500, selectedId, "Get configuration is successful");
                                     break;
                                 }
-                                StartGetInbound(bytes, 3, 0);
+                                StartGetInbound(selectedId, 3, 0);
                                 break;
                             }
                         case Data_Type.GET_LINK_TABLE_RESPONSE:
                             {
-                                if (bytes == null) return;
-                                if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                     break;
 
                                 // A link-table reply with zero usable entries leaves
@@ -473,14 +471,14 @@ namespace ProComm
                                 InboundReceived += read;
                                 // Keeps requesting from the current offset until InboundsCount
                                 // entries have arrived.
-                                if (InboundReceived < InboudsCount)
+                                if (InboundReceived < InboundsCount)
                                 {
-                                    StartGetInbound(bytes, 3, InboundReceived);
+                                    StartGetInbound(selectedId, 3, InboundReceived);
                                 }
                                 else
                                 {
                                     IsGetDevice = false;
-                                    Lock(500, bytes, "Get configuration is successful");
+                                    Lock(500, selectedId, "Get configuration is successful");
                                 }
                                 break;
                             }
@@ -512,7 +510,7 @@ namespace ProComm
 
                                 // Parameter fields are built only from the first device found, and
                                 // only when the user has not selected a row.
-                                if (!diviceIsFound && metroGrid1.SelectedRows.Count == 0)
+                                if (!deviceIsFound && metroGrid1.SelectedRows.Count == 0)
                                 {
                                     deviceConfigurationBtn.Enabled = false;
                                     SetParameterTask(productId);
@@ -527,7 +525,7 @@ namespace ProComm
                                 DeviceIdList.Add(deviceId);
                                 // insert row
                                 targetRow = this.metroGrid1.Rows.Add();
-                                diviceIsFound = true;
+                                deviceIsFound = true;
                                 break;
                             }
                         case Data_Type.GET_LINK_TABLE_METADATA_RESPONSE:
@@ -600,11 +598,11 @@ namespace ProComm
                     {
                         case Data_Type.RemanSignal:
                             {
-                                if (bytes == null) return;
+                                if (selectedId == null) return;
                                 // The unlock is started once per waiting window; clearing
                                 // waitingSignalEnabled makes repeated 0x09 signals do nothing.
-                                if (telegramHAL.Data[0] == 0x09)
-                                    if (bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (telegramHAL.Data[0] == OPEN_REMAN)
+                                    if (selectedId.SequenceEqual(telegramHAL.DeviceId))
                                         if (waitingSignalEnabled)
                                         {
                                             waitingSignalEnabled = false;
@@ -624,7 +622,7 @@ namespace ProComm
                                     Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 10);
                                 return;
                             }
-                            if (bytes == null || !bytes.SequenceEqual(telegramHAL.DeviceId))
+                            if (selectedId == null || !selectedId.SequenceEqual(telegramHAL.DeviceId))
                             {
                                 if (ChipId.SequenceEqual(ChipIdNotSet) || ChipId.SequenceEqual(telegramHAL.DestinationId))
                                     Reman.Reman.Lock(UnlockCode, telegramHAL.DeviceId, serialPort, 1);
@@ -695,8 +693,7 @@ namespace ProComm
                         case Data_Type.DATA_UTE:
                         case Data_Type.LEARN_4BS:
                             {
-                                EepStruct eep;
-                                eep = new EepStruct();
+                                EepStruct eep = new EepStruct();
                                 bool matched = false;
                                 if (telegramHAL.DataType == Data_Type.LEARN_4BS)
                                 {
@@ -731,7 +728,7 @@ namespace ProComm
 
                                 DeviceIdList.Add(deviceId);
                                 targetRow = this.metroGrid1.Rows.Add();
-                                diviceIsAddedInLearn = true;
+                                deviceIsAddedInLearn = true;
 
                                 // Battery devices are unlocked only after they send a 0x09 signal
                                 // within the 5000 ms window; mains-powered ones are unlocked right
@@ -768,9 +765,9 @@ namespace ProComm
                     {
                         case Data_Type.RemanSignal:
                             {
-                                if (bytes == null) return;
-                                if (telegramHAL.Data[0] == 0x09)
-                                    if (bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null) return;
+                                if (telegramHAL.Data[0] == OPEN_REMAN)
+                                    if (selectedId.SequenceEqual(telegramHAL.DeviceId))
                                         if (waitingSignalEnabled)
                                         {
                                             waitingSignalEnabled = false;
@@ -792,7 +789,7 @@ namespace ProComm
                                 // A matching sender with an invalid product ID returns here; a
                                 // non-matching sender with an invalid ID is locked by the check
                                 // below and then leaves the switch.
-                                if (bytes == null || bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (selectedId == null || selectedId.SequenceEqual(telegramHAL.DeviceId))
                                 {
                                     if (!IsValidProductId(productId))
                                     {
@@ -850,9 +847,9 @@ namespace ProComm
 
                                 // The record is stored for any known device, but the link-table
                                 // controls are set up only for the selected one.
-                                if (bytes == null)
+                                if (selectedId == null)
                                     return;
-                                if (!bytes.SequenceEqual(telegramHAL.DeviceId))
+                                if (!selectedId.SequenceEqual(telegramHAL.DeviceId))
                                     return;
 
                                 // Outbound / Inbound
@@ -911,8 +908,7 @@ namespace ProComm
                                 case Data_Type.DATA_UTE:
                                 case Data_Type.LEARN_4BS:
                                     {
-                                        EepStruct eep;
-                                        eep = new EepStruct();
+                                        EepStruct eep = new EepStruct();
                                         bool matched = false;
                                         if (telegramHAL.DataType == Data_Type.LEARN_4BS)
                                         {

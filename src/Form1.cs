@@ -146,8 +146,8 @@ namespace ProComm
         private byte[] CurrentProductId = null;
         private byte[] ChipId = new byte[4];
         private List<string> portsList = null;
-        private bool diviceIsAddedInLearn = false;
-        private bool diviceIsFound = false;
+        private bool deviceIsAddedInLearn = false;
+        private bool deviceIsFound = false;
         private bool IsSetDevice = false;
         private bool IsGetDevice = false;
         private bool ActionState = false;
@@ -162,7 +162,7 @@ namespace ProComm
         private int ParametersCount = 0;
         private int ParameterReceived = 0;
         private byte InboundReceived = 0;
-        private byte InboudsCount = 0;
+        private byte InboundsCount = 0;
         private int previousIndex = -1;
         private bool IsCheckBaseId;
         private bool RemoteState;
@@ -300,12 +300,12 @@ namespace ProComm
         /// <summary>
         /// Eventer that occurs when serial port is disconnected
         /// </summary>
-        /// <param name="protName"></param>
-        private void SerialPort_Disconnected(string protName)
+        /// <param name="portName"></param>
+        private void SerialPort_Disconnected(string portName)
         {
             // The port event may arrive off the UI thread. BeginInvoke moves the label update onto
             // the form's thread without blocking the caller.
-            this.BeginInvoke((MethodInvoker)(() => Disconnected(protName)));
+            this.BeginInvoke((MethodInvoker)(() => Disconnected(portName)));
         }
 
         /// <summary>
@@ -321,12 +321,12 @@ namespace ProComm
         /// <summary>
         /// Eventer that occurs when serial port is connected
         /// </summary>
-        /// <param name="protName"></param>
-        private void SerialPort_Connected(string protName)
+        /// <param name="portName"></param>
+        private void SerialPort_Connected(string portName)
         {
             // Marshalled to the UI thread like the disconnect event, because Connected touches the
             // bottom bar label.
-            this.BeginInvoke((MethodInvoker)(() => Connected(protName)));
+            this.BeginInvoke((MethodInvoker)(() => Connected(portName)));
         }
 
         /// <summary>
