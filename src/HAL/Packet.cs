@@ -46,7 +46,7 @@ namespace ProComm.HAL
                 if (SyncByte != SYNC_BYTE)
                     return PacketReturn.LengthError;
 
-                DataLength = Convert.ToUInt16((uint)((packet[1] << 8) | (packet[2])));
+                DataLength = Convert.ToUInt16((packet[1] << 8) | packet[2]);
                 OptionalLength = packet[3];
                 PacketType = (PacketType)packet[4];
                 CRC8H = packet[5];

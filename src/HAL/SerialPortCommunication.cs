@@ -40,7 +40,7 @@ namespace ProComm.HAL
             CHECK_CRC8D_STATE
         };
 
-        private static readonly byte[] READ_VERSION = new byte[] { 0x55, 0x00, 0x01, 0x00, 0x05, (byte)'g', 0x03, (byte)'\t' };
+        private static readonly byte[] READ_VERSION = new byte[] { 0x55, 0x00, 0x01, 0x00, 0x05, 0x67, 0x03, 0x09 };
         /// <summary>
         /// Only InputbufferOffset is changed below; it keeps growing and nothing reads it back.
         /// </summary>
@@ -80,9 +80,9 @@ namespace ProComm.HAL
         /// </summary>
         public static List<string> GetPortNames()
         {
-            RegistryKey rk2 = null;
-            RegistryKey rk3 = null;
-            string s4 = null;
+            RegistryKey localMachine = null;
+            RegistryKey serialComm = null;
+            string portName = null;
             List<string> listPort = null;
 
             RegistryPermission permission = new RegistryPermission(RegistryPermissionAccess.Read, @"HKEY_LOCAL_MACHINE\HARDWARE\DEVICEMAP\SERIALCOMM");
@@ -92,22 +92,22 @@ namespace ProComm.HAL
 
             try
             {
-                rk2 = Registry.LocalMachine;
-                rk3 = rk2.OpenSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM", false);
+                localMachine = Registry.LocalMachine;
+                serialComm = localMachine.OpenSubKey(@"HARDWARE\DEVICEMAP\SERIALCOMM", false);
 
-                if (rk3 != null)
+                if (serialComm != null)
                 {
                     listPort = new List<string>();
-                    for (int i = 0; i < rk3.GetValueNames().Length; i++)
+                    for (int i = 0; i < serialComm.GetValueNames().Length; i++)
                     {
-                        s4 = (string)rk3.GetValue(rk3.GetValueNames()[i]);
+                        portName = (string)serialComm.GetValue(serialComm.GetValueNames()[i]);
 
-                        if (string.IsNullOrEmpty(GetIdFromSerialPort(s4)))
+                        if (string.IsNullOrEmpty(GetIdFromSerialPort(portName)))
                         {
                         }
                         else
                         {
-                            SerialPort serialPort = new SerialPort(s4, 57600, Parity.None, 8, StopBits.One);
+                            SerialPort serialPort = new SerialPort(portName, 57600, Parity.None, 8, StopBits.One);
                             try
                             {
                                 serialPort.Open();
@@ -120,18 +120,18 @@ namespace ProComm.HAL
                                 continue; 
                             }
 
-                            listPort.Add(s4);
+                            listPort.Add(portName);
                         }
                     }
                 }
             }
             finally
             {
-                if (rk2 != null)
-                    rk2.Close();
+                if (localMachine != null)
+                    localMachine.Close();
 
-                if (rk3 != null)
-                    rk3.Close();
+                if (serialComm != null)
+                    serialComm.Close();
 
                 RegistryPermission.RevertAssert();
             }
@@ -709,12 +709,10 @@ namespace ProComm.HAL
             bool isValidCRC = false;
             StringBuilder builder = new StringBuilder(dataframe);
             builder = builder.Replace("\0", "");
-            string dataframe2 = builder.ToString();
+            string frame = builder.ToString();
 
-            string temp = dataframe2;
-            string s1 = dataframe2;
             int noOfBytes = 0;
-            foreach (char c in s1)
+            foreach (char c in frame)
             {
                 ++noOfBytes;
                 if (c == '*')
@@ -726,9 +724,9 @@ namespace ProComm.HAL
             string calCulated_CRC = string.Empty;
             string received_CRC = string.Empty;
             string actualData = string.Empty;
-            if (dataframe2.Length >= 5)
+            if (frame.Length >= 5)
             {
-                actualData = dataframe2.Substring(0, dataframe2.Length - 5);
+                actualData = frame.Substring(0, frame.Length - 5);
                 if (received_CRC.Length == 3)
                 {
                     received_CRC = "0" + received_CRC;
@@ -742,7 +740,7 @@ namespace ProComm.HAL
                     received_CRC = "000" + received_CRC;
                 }
 
-                received_CRC = dataframe2.Substring(dataframe2.Length - 5);
+                received_CRC = frame.Substring(frame.Length - 5);
                 received_CRC = received_CRC.TrimEnd(new char[] { '#' });
                 if (calCulated_CRC == received_CRC)
                     isValidCRC = true;

@@ -146,7 +146,7 @@ namespace ProComm.HAL
 
                         // Function number is two bytes, high byte first; for example 0x06 0x04
                         // gives 0x0604.
-                        RPC_Func_Code FuncCode = (RPC_Func_Code)((ushort)((RemanData.FunctionNo[0] << 8) | RemanData.FunctionNo[1]));
+                        RPC_Func_Code FuncCode = (RPC_Func_Code)((RemanData.FunctionNo[0] << 8) | RemanData.FunctionNo[1]);
                         // Function codes not listed leave DataType unchanged and the telegram is
                         // still accepted.
                         switch (FuncCode)
