@@ -150,7 +150,7 @@ namespace ProComm.Reman
 			optionalData[4] = 0x00;
 			optionalData[5] = 0x00;
 			optionalData[6] = 0x00;
-			optionalData[6] = 0x00;
+			optionalData[7] = 0x00;
 			optionalData[8] = 0xff;
 			optionalData[9] = 0x00;
 
@@ -215,7 +215,7 @@ namespace ProComm.Reman
 			optionalData[4] = 0x00;
 			optionalData[5] = 0x00;
 			optionalData[6] = 0x00;
-			optionalData[6] = 0x00;
+			optionalData[7] = 0x00;
 			optionalData[8] = 0xff;
 			optionalData[9] = 0x00;
 			byte[] sync = new byte[] { 0x55 };
@@ -329,9 +329,7 @@ namespace ProComm.Reman
 			byte[] RemoteData = { 0xC5, 0x80, 0x01, 0x7F, 0xF2, 0x20, 0x00, 0xFF, 0x00, 0x00 };
 			byte[] data = Common.ConcatArrays(RemoteData, Reman.SenderStatusData, optionalData);
 
-			byte crc = Crc8.ComputeChecksum(data);
-
-			byte[] crcd = new byte[] { crc };
+			byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 			byte[] packet = Common.ConcatArrays(Reman.Header, data, crcd);
 			await Task.Delay(time);
 			serialPort.WriteDataBytes(packet);
@@ -353,9 +351,7 @@ namespace ProComm.Reman
 			byte[] RemoteData = { 0xC5, 0x40, 0x00, 0x7F, 0xF2, 0x10, 0x00, 0x00, 0x00, 0x00 };
 			byte[] data = Common.ConcatArrays(RemoteData, Reman.SenderStatusData, optionalData);
 
-			byte crc = Crc8.ComputeChecksum(data);
-
-			byte[] crcd = new byte[] { crc };
+			byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 			byte[] packet = Common.ConcatArrays(Reman.Header, data, crcd);
 			await Task.Delay(time);
 			serialPort.WriteDataBytes(packet);

@@ -12,9 +12,9 @@ namespace ProComm.Reman
         /// the receiver waits for.
         /// </summary>
         public static readonly byte[] Header = new byte[] { 0x55, 0x00, 0x0F, 0x07, 0x01, 0x2B };
-        private static readonly byte[] UnlockData1 = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x01 };
-        private static readonly byte[] LockData1 = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x02 };
-        private static readonly byte[] SetCodeData1 = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x03 };
+        private static readonly byte[] UnlockData = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x01 };
+        private static readonly byte[] LockData = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x02 };
+        private static readonly byte[] SetCodeData = new byte[] { 0xC5, 0x40, 0x02, 0x7F, 0xF0, 0x03 };
         private static readonly byte[] QueryIdData = new byte[] { 0xC5, 0xC0, 0x01, 0xFF, 0xF0, 0x04, 0x00, 0x00, 0x00, 0x00 };
         private static readonly byte[] ProductIdData = new byte[] { 0xC5, 0x40, 0x00, 0x7F, 0xF2, 0x27, 0x00, 0x00, 0x00, 0x00 };
         private static readonly byte[] PingData = new byte[] { 0xC5, 0xC0, 0x00, 0x7F, 0xF0, 0x06, 0x00, 0x00, 0x00, 0x00 };
@@ -39,9 +39,7 @@ namespace ProComm.Reman
 
             // The checksum covers only the data and optional bytes, never the Header, and is
             // appended as the last byte.
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -57,11 +55,9 @@ namespace ProComm.Reman
         {
             // Order matters: command prefix, unlock code, sender status, then optional bytes; the
             // code length is taken as given.
-            byte[] data = Common.ConcatArrays(UnlockData1, unlockCode, SenderStatusData, OptionalData);
+            byte[] data = Common.ConcatArrays(UnlockData, unlockCode, SenderStatusData, OptionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -81,11 +77,9 @@ namespace ProComm.Reman
             optionalData[5] = 0xFF;
             optionalData[6] = 0x00;
 
-            byte[] data = Common.ConcatArrays(UnlockData1, unlockCode, SenderStatusData, optionalData);
+            byte[] data = Common.ConcatArrays(UnlockData, unlockCode, SenderStatusData, optionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -105,11 +99,9 @@ namespace ProComm.Reman
             optionalData[5] = 0xFF;
             optionalData[6] = 0x00;
 
-            byte[] data = Common.ConcatArrays(LockData1, unlockCode, SenderStatusData, optionalData);
+            byte[] data = Common.ConcatArrays(LockData, unlockCode, SenderStatusData, optionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -129,11 +121,9 @@ namespace ProComm.Reman
             optionalData[5] = 0xFF;
             optionalData[6] = 0x00;
 
-            byte[] data = Common.ConcatArrays(SetCodeData1, unlockCode, SenderStatusData, optionalData);
+            byte[] data = Common.ConcatArrays(SetCodeData, unlockCode, SenderStatusData, optionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -154,9 +144,7 @@ namespace ProComm.Reman
 
             byte[] data = Common.ConcatArrays(PingData, SenderStatusData, optionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -169,9 +157,7 @@ namespace ProComm.Reman
         {
             byte[] data = Common.ConcatArrays(QueryIdData, SenderStatusData, OptionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -183,9 +169,7 @@ namespace ProComm.Reman
         {
             byte[] data = Common.ConcatArrays(ProductIdData, SenderStatusData, OptionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
@@ -206,9 +190,7 @@ namespace ProComm.Reman
 
             byte[] data = Common.ConcatArrays(ProductIdData, SenderStatusData, optionalData);
 
-            byte crc = Crc8.ComputeChecksum(data);
-
-            byte[] crcd = new byte[] { crc };
+            byte[] crcd = new byte[] { Crc8.ComputeChecksum(data) };
 
             byte[] packet = Common.ConcatArrays(Header, data, crcd);
 
