@@ -47,14 +47,13 @@ namespace ProComm.DDF
 
                 XmlDocument loadedData = new XmlDocument();
                 XmlDocument loadedEEPs = new XmlDocument();
-                var 
-    rootDir = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources");
+                var rootDir = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources");
                 // Each file is matched by exact name in Resources next to the executable; a
                 // missing directory throws and Parse returns null.
                 var configFile = System.IO.Directory.EnumerateFiles(rootDir, "config.xml");
                 var rxeepFile = System.IO.Directory.EnumerateFiles(rootDir, "RxEEP.xml");
-                var rootDDf = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources", "DDF");
-                var productsIds = System.IO.Directory.EnumerateFiles(rootDDf, "*.xml");
+                var ddfDir = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Windows.Forms.Application.ExecutablePath), "Resources", "DDF");
+                var ddfFiles = System.IO.Directory.EnumerateFiles(ddfDir, "*.xml");
                 
                 // One instance is reused for every EEP and cleared before each one; as a struct it
                 // is copied on each Add.
@@ -72,20 +71,20 @@ namespace ProComm.DDF
 
                 XmlNodeList devicesNode = loadedData.GetElementsByTagName("Device");
                 XmlNodeList rxEepsNode = loadedEEPs.GetElementsByTagName("Device");
-                List<DeviceStuct> _devices = new List<DeviceStuct>();
+                List<DeviceStuct> devices = new List<DeviceStuct>();
                 foreach (XmlNode node in devicesNode)
                 {
-                    DeviceStuct Dev = new DeviceStuct(false);   // Default if nothing.
+                    DeviceStuct device = new DeviceStuct(false);   // Default if nothing.
 
                     // Devices without a type attribute are skipped entirely.
-                    if (node.Attributes != null && node.Attributes["type"] != null) Dev.Type = node.Attributes["type"].Value;
+                    if (node.Attributes != null && node.Attributes["type"] != null) device.Type = node.Attributes["type"].Value;
                     else continue;
 
                     // A device with no MainsPowered element keeps the default, battery-powered.
                     if (node.SelectNodes("MainsPowered").Count > 0)
                     {
-                        if(node.SelectNodes("MainsPowered")[0].InnerText.Equals("Yes", StringComparison.OrdinalIgnoreCase)) Dev.IsMainsPowered = true;
-                        else Dev.IsMainsPowered = false;
+                        if(node.SelectNodes("MainsPowered")[0].InnerText.Equals("Yes", StringComparison.OrdinalIgnoreCase)) device.IsMainsPowered = true;
+                        else device.IsMainsPowered = false;
 
 
                     }
@@ -93,20 +92,20 @@ namespace ProComm.DDF
                     if (node.SelectNodes("DDF_File") != null)
                     {
 
-                        foreach (XmlNode _node in node.SelectNodes("DDF_File"))
+                        foreach (XmlNode ddfNode in node.SelectNodes("DDF_File"))
                         {
                             // InnerText is never null, so empty file names go on and match no
                             // file.
-                            if (_node.InnerText == null) continue;
+                            if (ddfNode.InnerText == null) continue;
 
                             DdfStruct ddfStruct = new DdfStruct
                             {
-                                FileName = _node.InnerText
+                                FileName = ddfNode.InnerText
                             };
-                            foreach (string currentFile in productsIds)
+                            foreach (string currentFile in ddfFiles)
                             {
                                 // Matches the file name without its extension.
-                                if (System.IO.Path.GetFileNameWithoutExtension(currentFile) != _node.InnerText) continue;
+                                if (System.IO.Path.GetFileNameWithoutExtension(currentFile) != ddfNode.InnerText) continue;
 
                                 XmlDocument loadedProductId = new XmlDocument();
                                 loadedProductId.Load(currentFile);
@@ -120,20 +119,20 @@ namespace ProComm.DDF
                                     if (productIDnode.Attributes != null && productIDnode.Attributes["Product_ID"] != null) ddfStruct.productId = ConvertStr.ToByteArray(productIDnode.Attributes["Product_ID"].Value.Replace("0x", ""));
 
                                     else continue;
-                                    Dev.DdfFiles.Add(ddfStruct);
+                                    device.DdfFiles.Add(ddfStruct);
                                     foreach (XmlNode productIDnodeTX in productIDnode.SelectNodes("TX"))
                                     {
-                                        foreach (XmlNode span in productIDnodeTX.SelectNodes("EURID"))
+                                        foreach (XmlNode euridNode in productIDnodeTX.SelectNodes("EURID"))
                                         {
-                                            foreach (XmlNode _span in span.SelectNodes("EEP"))
+                                            foreach (XmlNode txEepNode in euridNode.SelectNodes("EEP"))
                                             {
                                                 // A missing Rorg, Func or Type element leaves that
                                                 // field 0.
                                                 eep = new EepStruct();
-                                                if (_span.SelectNodes("Rorg").Count > 0) eep.Rorg = ConvertStr.ToByte(_span.SelectNodes("Rorg")[0].InnerText);
-                                                if (_span.SelectNodes("Func").Count > 0) eep.Func = ConvertStr.ToByte(_span.SelectNodes("Func")[0].InnerText);
-                                                if (_span.SelectNodes("Type").Count > 0) eep.Type = ConvertStr.ToByte(_span.SelectNodes("Type")[0].InnerText);
-                                                Dev.TxEEPs.Add(eep);
+                                                if (txEepNode.SelectNodes("Rorg").Count > 0) eep.Rorg = ConvertStr.ToByte(txEepNode.SelectNodes("Rorg")[0].InnerText);
+                                                if (txEepNode.SelectNodes("Func").Count > 0) eep.Func = ConvertStr.ToByte(txEepNode.SelectNodes("Func")[0].InnerText);
+                                                if (txEepNode.SelectNodes("Type").Count > 0) eep.Type = ConvertStr.ToByte(txEepNode.SelectNodes("Type")[0].InnerText);
+                                                device.TxEEPs.Add(eep);
                                             }
                                         }
 
@@ -141,29 +140,29 @@ namespace ProComm.DDF
 
                                     foreach(XmlNode productIDnodeRX in productIDnode.SelectNodes("RX"))
                                     {
-                                        foreach (XmlNode rx_span in productIDnodeRX.SelectNodes("EEP"))
+                                        foreach (XmlNode rxEepNode in productIDnodeRX.SelectNodes("EEP"))
                                         {
-                                            if (rx_span.SelectNodes("Rorg").Count == 0) continue;
-                                            if (rx_span.SelectNodes("Func").Count == 0) continue;
-                                            if (rx_span.SelectNodes("Type").Count == 0) continue;
+                                            if (rxEepNode.SelectNodes("Rorg").Count == 0) continue;
+                                            if (rxEepNode.SelectNodes("Func").Count == 0) continue;
+                                            if (rxEepNode.SelectNodes("Type").Count == 0) continue;
                                             eep = new EepStruct();
-                                            eep.Rorg = ConvertStr.ToByte(rx_span.SelectNodes("Rorg")[0].InnerText);
-                                            eep.Func = ConvertStr.ToByte(rx_span.SelectNodes("Func")[0].InnerText);
-                                            eep.Type = ConvertStr.ToByte(rx_span.SelectNodes("Type")[0].InnerText);
+                                            eep.Rorg = ConvertStr.ToByte(rxEepNode.SelectNodes("Rorg")[0].InnerText);
+                                            eep.Func = ConvertStr.ToByte(rxEepNode.SelectNodes("Func")[0].InnerText);
+                                            eep.Type = ConvertStr.ToByte(rxEepNode.SelectNodes("Type")[0].InnerText);
                                             // Searches the receive catalogue for an entry with the
                                             // same Rorg, Func and Type text; comparison is exact
                                             // string equality.
-                                            foreach (XmlNode rxeepSpec in rxEepsNode)
+                                            foreach (XmlNode catalogueDevice in rxEepsNode)
                                             {
                                                 bool stop = false;
-                                                foreach (XmlNode rxEeps_span in rxeepSpec.SelectNodes("Eep"))
+                                                foreach (XmlNode catalogueEepNode in catalogueDevice.SelectNodes("Eep"))
                                                 {
-                                                    if (rxEeps_span.SelectNodes("Rorg").Count == 0) continue;
-                                                    if (rxEeps_span.SelectNodes("Func").Count == 0) continue;
-                                                    if (rxEeps_span.SelectNodes("Type").Count == 0) continue;
-                                                    if (rx_span.SelectNodes("Rorg")[0].InnerText == rxEeps_span.SelectNodes("Rorg")[0].InnerText &&
-                                                        rx_span.SelectNodes("Func")[0].InnerText == rxEeps_span.SelectNodes("Func")[0].InnerText &&
-                                                        rx_span.SelectNodes("Type")[0].InnerText == rxEeps_span.SelectNodes("Type")[0].InnerText)
+                                                    if (catalogueEepNode.SelectNodes("Rorg").Count == 0) continue;
+                                                    if (catalogueEepNode.SelectNodes("Func").Count == 0) continue;
+                                                    if (catalogueEepNode.SelectNodes("Type").Count == 0) continue;
+                                                    if (rxEepNode.SelectNodes("Rorg")[0].InnerText == catalogueEepNode.SelectNodes("Rorg")[0].InnerText &&
+                                                        rxEepNode.SelectNodes("Func")[0].InnerText == catalogueEepNode.SelectNodes("Func")[0].InnerText &&
+                                                        rxEepNode.SelectNodes("Type")[0].InnerText == catalogueEepNode.SelectNodes("Type")[0].InnerText)
                                                     {
                                                         stop = true;
                                                         break;
@@ -171,9 +170,9 @@ namespace ProComm.DDF
 
                                                 }
                                                 if (!stop) continue;
-                                                if (rxeepSpec.SelectNodes("Description").Count > 0)
+                                                if (catalogueDevice.SelectNodes("Description").Count > 0)
                                                 {
-                                                    eep.Description = rxeepSpec.SelectNodes("Description")[0].InnerText;
+                                                    eep.Description = catalogueDevice.SelectNodes("Description")[0].InnerText;
 
                                                     // Stops at the first matching catalogue device that
                                                     // has a Description.
@@ -183,7 +182,7 @@ namespace ProComm.DDF
                                             
                                             // Added even without a catalogue match, then with no
                                             // Description.
-                                            Dev.RxEEPs.Add(eep);
+                                            device.RxEEPs.Add(eep);
                                         }
                                     }
                                     // Only the first Device element with a Product_ID in the
@@ -197,10 +196,10 @@ namespace ProComm.DDF
                     }//End IF (not equal null)
 
 
-                    _devices.Add(Dev);
+                    devices.Add(device);
                 }//End Foreach(XmlNode node in devicesNode)
 
-                return _devices;
+                return devices;
 
             }
             catch (Exception)

@@ -80,11 +80,11 @@ namespace ProComm.DDF
 
                 loadedData.Load(filePath);
 
-                XmlNodeList devicesNode = loadedData.GetElementsByTagName("Param");
+                XmlNodeList paramNodes = loadedData.GetElementsByTagName("Param");
 
-                if (devicesNode.Count > 0) _params = new List<ParamStruct>();
+                if (paramNodes.Count > 0) _params = new List<ParamStruct>();
 
-                foreach (XmlNode node in devicesNode)
+                foreach (XmlNode node in paramNodes)
                 {
 
                     var param = new ParamStruct(false);
@@ -114,8 +114,7 @@ namespace ProComm.DDF
                             param.Enum.Count += (byte)node_enumlist.SelectNodes("Enum_Value").Count;
                             foreach (XmlNode node_enum_val in node_enumlist.SelectNodes("Enum_Value"))
                             {
-                                EnumListStruct enum_val;
-                                enum_val = new EnumListStruct();
+                                EnumListStruct enum_val = new EnumListStruct();
 
                                 if (node_enum_val.Attributes != null && node_enum_val.Attributes["index"] != null)
                                     enum_val.EnumValue.Index = ConvertStr.ToByte(node_enum_val.Attributes["index"].Value);
@@ -166,7 +165,7 @@ namespace ProComm.DDF
                     _params.Add(param);
 
 
-                }//End Foreach(XmlNode node in devicesNode)
+                }//End Foreach(XmlNode node in paramNodes)
 
                 return _params;
 
