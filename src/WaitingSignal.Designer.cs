@@ -29,7 +29,7 @@ namespace ProComm
 		private void InitializeComponent()
 		{
 			this.metroTextBox1 = new MetroFramework.Controls.MetroTextBox();
-			this.noClearLogBtn = new MetroFramework.Controls.MetroButton();
+			this.okBtn = new MetroFramework.Controls.MetroButton();
 			this.SuspendLayout();
 			// 
 			// metroTextBox1
@@ -68,24 +68,24 @@ namespace ProComm
 			this.metroTextBox1.WaterMarkColor = System.Drawing.Color.FromArgb(((int)(((byte)(109)))), ((int)(((byte)(109)))), ((int)(((byte)(109)))));
 			this.metroTextBox1.WaterMarkFont = new System.Drawing.Font("Segoe UI", 12F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Pixel);
 			// 
-			// noClearLogBtn
+			// okBtn
 			// 
-			this.noClearLogBtn.Cursor = System.Windows.Forms.Cursors.Hand;
-			this.noClearLogBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.noClearLogBtn.Location = new System.Drawing.Point(337, 137);
-			this.noClearLogBtn.Name = "noClearLogBtn";
-			this.noClearLogBtn.Size = new System.Drawing.Size(140, 40);
-			this.noClearLogBtn.TabIndex = 2;
-			this.noClearLogBtn.TabStop = false;
-			this.noClearLogBtn.Text = "OK";
-			this.noClearLogBtn.UseSelectable = true;
+			this.okBtn.Cursor = System.Windows.Forms.Cursors.Hand;
+			this.okBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.okBtn.Location = new System.Drawing.Point(337, 137);
+			this.okBtn.Name = "okBtn";
+			this.okBtn.Size = new System.Drawing.Size(140, 40);
+			this.okBtn.TabIndex = 2;
+			this.okBtn.TabStop = false;
+			this.okBtn.Text = "OK";
+			this.okBtn.UseSelectable = true;
 			// 
 			// WaitingSignal
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(500, 200);
-			this.Controls.Add(this.noClearLogBtn);
+			this.Controls.Add(this.okBtn);
 			this.Controls.Add(this.metroTextBox1);
 			this.Name = "WaitingSignal";
 			this.Resizable = false;
@@ -99,6 +99,6 @@ namespace ProComm
 
 		#endregion
 		private MetroFramework.Controls.MetroTextBox metroTextBox1;
-		private MetroFramework.Controls.MetroButton noClearLogBtn;
+		private MetroFramework.Controls.MetroButton okBtn;
 	}
 }

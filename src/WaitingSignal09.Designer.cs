@@ -29,22 +29,22 @@ namespace ProComm
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
-			this.noClearLogBtn = new MetroFramework.Controls.MetroButton();
+			this.okBtn = new MetroFramework.Controls.MetroButton();
 			this.metroTextBox1 = new MetroFramework.Controls.MetroTextBox();
 			this.waitingTimer = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
 			// 
-			// noClearLogBtn
+			// okBtn
 			// 
-			this.noClearLogBtn.Cursor = System.Windows.Forms.Cursors.Hand;
-			this.noClearLogBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.noClearLogBtn.Location = new System.Drawing.Point(337, 139);
-			this.noClearLogBtn.Name = "noClearLogBtn";
-			this.noClearLogBtn.Size = new System.Drawing.Size(140, 40);
-			this.noClearLogBtn.TabIndex = 4;
-			this.noClearLogBtn.TabStop = false;
-			this.noClearLogBtn.Text = "OK";
-			this.noClearLogBtn.UseSelectable = true;
+			this.okBtn.Cursor = System.Windows.Forms.Cursors.Hand;
+			this.okBtn.DialogResult = System.Windows.Forms.DialogResult.OK;
+			this.okBtn.Location = new System.Drawing.Point(337, 139);
+			this.okBtn.Name = "okBtn";
+			this.okBtn.Size = new System.Drawing.Size(140, 40);
+			this.okBtn.TabIndex = 4;
+			this.okBtn.TabStop = false;
+			this.okBtn.Text = "OK";
+			this.okBtn.UseSelectable = true;
 			// 
 			// metroTextBox1
 			// 
@@ -91,7 +91,7 @@ namespace ProComm
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.ClientSize = new System.Drawing.Size(500, 200);
-			this.Controls.Add(this.noClearLogBtn);
+			this.Controls.Add(this.okBtn);
 			this.Controls.Add(this.metroTextBox1);
 			this.Name = "WaitingSignal09";
 			this.Resizable = false;
@@ -103,9 +103,9 @@ namespace ProComm
 		}
 
 		#endregion
-		private MetroFramework.Controls.MetroButton noClearLogBtn;
+		private MetroFramework.Controls.MetroButton okBtn;
 		private MetroFramework.Controls.MetroTextBox metroTextBox1;
 		private System.Windows.Forms.Timer waitingTimer;
-		int waintingTime = 30;
+		int waitingTime = 30;
 	}
 }

@@ -50,8 +50,8 @@ namespace ProComm
 		{
 			// Ticks every 1000 ms from 30, so the window stops listening and closes after about 30
 			// seconds; the serial port stays the caller's.
-			waintingTime--;
-			if (waintingTime == 0)
+			waitingTime--;
+			if (waitingTime == 0)
 			{
 				m_serialPort.OnDeviceDataArrayReceived -= SerialPort_DataReceived;
 				this.Close();

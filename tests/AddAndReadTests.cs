@@ -205,7 +205,7 @@ namespace ProComm.Tests
                     Assert.True(Ui.WaitUntil(() => Shown<WaitingSignal09>()));
                     // The user closes the "press learn button" window, then cancels the wait.
                     var press = Application.OpenForms.OfType<WaitingSignal09>().First();
-                    press.Invoke((MethodInvoker)(() => Ui.Click(press, "noClearLogBtn")));
+                    press.Invoke((MethodInvoker)(() => Ui.Click(press, "okBtn")));
                     Assert.True(Ui.WaitUntil(() => window.Get<Control>("cancelTimer").Enabled));
                     window.Click("cancelTimer");
                     window.Click("refreshBtn");
@@ -273,7 +273,7 @@ namespace ProComm.Tests
                     Ui.Answer<WaitingSignal>(d =>
                     {
                         noticed = true;
-                        Ui.Click(d, "noClearLogBtn");
+                        Ui.Click(d, "okBtn");
                     });
                     window.Click("refreshBtn");
                     Assert.True(Ui.WaitUntil(() => Shown<WaitingSignal09>()));
