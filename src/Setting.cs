@@ -418,8 +418,7 @@ namespace ProComm
                 // since the probe is removed from the list, and nothing is connected.
                 string portName = Convert.ToString(portsBox.SelectedItem);
 
-                List<string> portList = new List<string>();
-                portList = SerialPortCommunication.GetPortNames();
+                List<string> portList = SerialPortCommunication.GetPortNames();
 
                 if (portList.Count == 0) return;
 
@@ -505,13 +504,13 @@ namespace ProComm
             }
         }
 
-        public void SerialPort_Disconnected(string protName)
+        public void SerialPort_Disconnected(string portName)
         {
             try
             {
                 // The event can come from a non-UI thread, so the view update is posted to the
                 // form with BeginInvoke.
-                BeginInvoke(new System.Action(() => Disconnected(protName)));
+                BeginInvoke(new System.Action(() => Disconnected(portName)));
             }
             catch (Exception ex)
             {
@@ -530,11 +529,11 @@ namespace ProComm
             }
         }
 
-        public void SerialPort_Connected(string protName)
+        public void SerialPort_Connected(string portName)
         {
             try
             {
-                BeginInvoke(new System.Action(() => Connected(protName)));
+                BeginInvoke(new System.Action(() => Connected(portName)));
             }
             catch (Exception ex)
             {
