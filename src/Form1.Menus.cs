@@ -514,12 +514,12 @@ namespace ProComm
         /// Returns the parsed parameters of the first DDF entry whose productId matches byte for
         /// byte. Returns null when there is no match.
         /// </summary>
-        private static List<ParamStruct> ReadDDF(int deviceIndex, byte[] productId, List<DeviceStuct> Devices)
+        private static List<ParamStruct> ReadDDF(int deviceIndex, byte[] productId, List<DeviceStuct> devices)
         {
             string path = Path.GetDirectoryName(Application.ExecutablePath);
 
             string filename = "";
-            foreach (var ddf in Devices[deviceIndex].DdfFiles)
+            foreach (var ddf in devices[deviceIndex].DdfFiles)
             {
                 if (ddf.productId.SequenceEqual(productId))
                 {

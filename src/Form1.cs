@@ -370,26 +370,26 @@ namespace ProComm
         /// <summary>
         /// Eventer that occurs when serial port is connected after settings
         /// </summary>
-        /// <param name="m_serialPort"></param>
-        private void SerialPort_SettingsConnected(SerialPortCommunication m_serialPort)
+        /// <param name="settingsPort"></param>
+        private void SerialPort_SettingsConnected(SerialPortCommunication settingsPort)
         {
             // Marshalled to the UI thread, because SettingsConnected replaces serialPort and
             // updates the label.
-            this.BeginInvoke((MethodInvoker)(() => SettingsConnected(m_serialPort)));
+            this.BeginInvoke((MethodInvoker)(() => SettingsConnected(settingsPort)));
         }
 
         /// <summary>
         /// Settings connected actions
         /// </summary>
-        /// <param name="m_serialPort"></param>
-        private void SettingsConnected(SerialPortCommunication m_serialPort)
+        /// <param name="settingsPort"></param>
+        private void SettingsConnected(SerialPortCommunication settingsPort)
         {
             try
             {
                 // The given port replaces the current one. All three handlers are attached to the
                 // new instance, so it must already be open and must not already carry these
                 // handlers.
-                this.serialPort = m_serialPort;
+                this.serialPort = settingsPort;
                 LogHelper.StoreLog("Serial port connected to " + this.serialPort.PortName);
                 this.serialPort.OnDeviceDataArrayReceived += SerialPort_DataReceived;
                 this.serialPort.OnDeviceDisconnected += SerialPort_Disconnected;
